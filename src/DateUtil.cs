@@ -70,7 +70,7 @@ public static class DateUtil
             return qqq;
         }
 
-        string time = qq[2].ToString().Substring(0, 4) + "-" + qq[0] + "-" + qq[1] + " " + qq[2].ToString().Remove(0, 4);
+        string time = qq[2].ToString().Substring(0, 4) + "-" + qq[0] + "-" + qq[1] + qq[2].ToString().Remove(0, 4);
         return time;
     }
 }

@@ -457,9 +457,9 @@ public class PokerManager : MonoBehaviour
         int size = cards.size;
         BetterList<Pokercard> tempCards = new BetterList<Pokercard>();
         // The highest set of three comes first. It is joined with the highest pair of another
-        // value, which may be two cards of a second set of three. After a set of three, i moves
-        // past it.
-        for (; i < size - 2; i++) {
+        // value, which may be two cards of a second set of three. The scan stops at the first
+        // full house; a set of three with no pair moves i past it.
+        for (; i < size - 2 && tempCards.size == 0; i++) {
             if (cards [i].Num == cards [i + 2].Num) {
                 for (int j = 0; j < size - 1; j++) {
                     if (cards [j].Num == cards [j + 1].Num) {

@@ -11,7 +11,7 @@ namespace GardeVio
         {
             get
             {
-                return (string)GET("tableid", 0);
+                return (string)GET("tableid", string.Empty);
             }
             set
             {
@@ -22,7 +22,7 @@ namespace GardeVio
         {
             get
             {
-                return (string)GET("sorttableid", 0);
+                return (string)GET("sorttableid", string.Empty);
             }
             set
             {
@@ -55,7 +55,7 @@ namespace GardeVio
         {
             get
             {
-                return (long)GET("smallBlind", 0);
+                return (long)GET("smallBlind", 0L);
             }
             set
             {
