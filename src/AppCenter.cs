@@ -93,6 +93,7 @@ public class AppCenter:MonoBehaviour
         Debug.LogError("receivedMessage    message.rawMessage   : " + message.rawMessage);
 
         Debug.LogError("receivedMessage    message.path   : " + message.path);
+        JsCallBack(message.rawMessage);
     }
     static void JsCallBack (string msg)
     {	

@@ -47,7 +47,7 @@ public class ImageAnimationUGUI : MonoBehaviour
     {
         get
         {
-            return m_sprites.Length;
+            return isImage ? m_sprites.Length : m_Textures.Length;
         }
     }
 
@@ -230,7 +230,7 @@ public class ImageAnimationUGUI : MonoBehaviour
     {
         if (startPlay)
         {
-            if (m_sprites.Length > 0)
+            if (FrameCount > 0)
             {
                 m_delta += Time.deltaTime;
                 // m_delta is reset rather than reduced, so leftover time is dropped. The default

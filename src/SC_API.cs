@@ -85,9 +85,8 @@ public class SC_API : API
     public static bool CheckFileExist(string filename)
     {
         bool isExist = false;
-        filename = AssetRoot + filename;
 
-        isExist = File.Exists(filename);
+        isExist = File.Exists(AssetRoot + filename);
 
         if (!isExist)
         {
@@ -148,7 +147,7 @@ public class SC_API : API
 
         string path = Util.GetDataPath();
 
-        if (!File.Exists(path))
+        if (!Directory.Exists(path))
             return;
 
         getSubFiles(path, filelists, 1);
@@ -979,8 +978,7 @@ public class SC_API : API
                 string equalSign = String.Empty;
 
                 Uri uri = new System.Uri(url);
-                if (uri.Query.Length == 0)
-                    equalSign = "?";
+                equalSign = uri.Query.Length == 0 ? "?" : "&";
                 url = uri.AbsoluteUri + equalSign + Encoding.UTF8.GetString(form.GetData());
                 data = null;
             }

@@ -98,8 +98,8 @@ public class SC_Number {
         string show = NumberUtil.formatAddDou (num.ToString()) + cutter;
 
         int numState = sc_number.transform.childCount;
-        // Digit images named num_i are reused where they exist. A new one is placed at the running
-        // offset. Each glyph advances by its native width minus 4, so glyphs overlap slightly.
+        // Digit images named num_i are reused where they exist. Each is placed at the running
+        // offset and advances it by its native width minus 4, so glyphs overlap slightly.
         for (int i=0; i<show.Length; i++) {
             Transform trans = sc_number.transform.FindChild("num_"+i);
             Image numImage = null;
@@ -109,10 +109,10 @@ public class SC_Number {
                 GameObject imageObj = new GameObject("num_"+i);
                 numImage = imageObj.AddComponent<Image>();
                 imageObj.transform.SetParent(sc_number.transform);
-                imageObj.transform.localPosition = new Vector3(offset,0,0);
                 imageObj.transform.localScale = Vector3.one;
                 imageObj.layer = sc_number.layer;
             }
+            numImage.transform.localPosition = new Vector3(offset,0,0);
 
             cutter = show.Substring(i,1);
             if (cutter == ",") {

@@ -66,10 +66,9 @@ public class ScrollTools : MonoBehaviour {
     }
 
     /// <summary>
-    /// Unity only calls a method named OnDestroy, so as spelled this never runs and the handlers
-    /// stay subscribed.
+    /// Unsubscribes the EasyTouch handlers when the carousel is destroyed.
     /// </summary>
-    void OnDestory() {
+    void OnDestroy() {
         EasyTouch.instance.enableUIMode = false;
         EasyTouch.On_Swipe -= ccTouchMoved;
         EasyTouch.On_SwipeEnd -= ccTouchEnded;

@@ -144,12 +144,10 @@ namespace RuntimeAtlas
 				oldmeta.sprites.Add (meta);
 				allsprites.Add (meta);
 				spriteToMeta.Add (meta.sprite, meta);
-			} else
+			}
+			if (url != null && !meta.atlas.urlSort.ContainsKey(url))
 			{
-				if (!meta.atlas.urlSort.ContainsKey(url))
-				{
-					meta.atlas.urlSort.Add(url,meta);
-				}
+				meta.atlas.urlSort.Add(url,meta);
 			}
 			meta.viewnum++;
 			return meta.sprite;

@@ -152,8 +152,8 @@ namespace I2.Loc
 			var languageValue = I2.Loc.LocalizationManager.CurrentLanguage;
 			string path = null;
 			if (string.IsNullOrEmpty(FileName))
-				path = Util.GetDataPath() + "Localization.txt";
-			else//Localization 这里和目录存在依赖关系
+				FileName = "Localization.txt";
+			//Localization 这里和目录存在依赖关系
            {
 				if (Application.platform == RuntimePlatform.OSXEditor && API.usingDebug)
 				{
@@ -161,6 +161,8 @@ namespace I2.Loc
 				}
 				else if (!Path.IsPathRooted(FileName))
 					path = Util.GetDataPath() + string.Empty + FileName;
+				else
+					path = FileName;
 			}
 
 			if (!File.Exists(path))
