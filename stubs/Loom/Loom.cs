@@ -1,0 +1,23 @@
+// Stand-in for Loom (the thread helper): RunAsync runs the work on the thread pool; an exception it throws is
+// logged, never thrown across the pool.
+using System;
+using System.Threading;
+using UnityEngine;
+
+public class Loom
+{
+    public static void RunAsync(Action a)
+    {
+        ThreadPool.QueueUserWorkItem(_ =>
+        {
+            try
+            {
+                a();
+            }
+            catch (Exception e)
+            {
+                Debug.LogError(e.ToString());
+            }
+        });
+    }
+}
