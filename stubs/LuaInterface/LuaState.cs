@@ -94,7 +94,6 @@ return rt
         readonly Dictionary<Type, int> classRefs = new Dictionary<Type, int>();
         readonly Dictionary<Type, Type> declaredBase = new Dictionary<Type, Type>();
         readonly Dictionary<Type, int> metaCache = new Dictionary<Type, int>();
-        readonly Stack<Type> classStack = new Stack<Type>();
         readonly Dictionary<long, object> objects = new Dictionary<long, object>();
         readonly Dictionary<object, long> ids = new Dictionary<object, long>(ReferenceEqualityComparer.Instance);
         readonly ConcurrentQueue<int> deadRefs = new ConcurrentQueue<int>();
@@ -312,7 +311,6 @@ return rt
         public void BeginClass(Type t, Type baseType, string name = null)
         {
             NewClass(name ?? t.Name);
-            classStack.Push(t);
             if (t == null)
                 return;
             lua.PushCopy(-1);
@@ -347,7 +345,6 @@ return rt
 
         public void EndClass()
         {
-            classStack.Pop();
             lua.Pop(1);
         }
 
