@@ -1,22 +1,19 @@
 // Stand-in for the Facebook SDK (Facebook.Unity): a sign-in service that never logs in. Each call answers its
-// callback on the next engine frame with a result built from what it was given (ResultDictionary, RawResult as
-// JSON) and an Error saying that no one is logged in.
+// callback on the next engine frame with a result built from what it was given (ResultDictionary) and an Error
+// saying that no one is logged in.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
 namespace Facebook.Unity
 {
-    public enum HttpMethod { GET, POST, DELETE }
+    public enum HttpMethod { GET }
 
     public delegate void FacebookDelegate<T>(T result) where T : IResult;
 
     public interface IResult
     {
         string Error { get; }
-        bool Cancelled { get; }
-        string RawResult { get; }
         IDictionary<string, object> ResultDictionary { get; }
     }
 
@@ -31,8 +28,6 @@ namespace Facebook.Unity
     class Result : ILoginResult, IGraphResult, IAppRequestResult, IShareResult
     {
         public string Error { get; set; }
-        public bool Cancelled { get; set; }
-        public string RawResult { get; set; }
         public IDictionary<string, object> ResultDictionary { get; set; }
     }
 
@@ -44,7 +39,7 @@ namespace Facebook.Unity
         {
             Dictionary<string, object> dict = new Dictionary<string, object>();
             for (int i = 0; i < pairs.Length; i += 2) dict[(string)pairs[i]] = pairs[i + 1];
-            Result result = new Result { Error = error, ResultDictionary = dict, RawResult = MiniJSON.jsonEncode(new Hashtable(dict)) };
+            Result result = new Result { Error = error, ResultDictionary = dict };
             if (callback != null) Engine.Post(() => callback((T)(IResult)result));
         }
 

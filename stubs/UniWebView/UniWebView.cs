@@ -5,7 +5,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum UniWebViewTransitionEdge { None, Top, Left, Bottom, Right }
+public enum UniWebViewTransitionEdge { None }
 
 public class UniWebViewEdgeInsets
 {
@@ -25,9 +25,8 @@ public class UniWebViewMessage
     public string rawMessage;
     public string scheme;
     public string path;
-    public Dictionary<string, string> args = new Dictionary<string, string>();
 
-    // "scheme://path?k=v&..." : path is kept as sent; argument names and values are URL-decoded.
+    // "scheme://path?query": path is kept as sent.
     public UniWebViewMessage(string rawMessage)
     {
         this.rawMessage = rawMessage;
@@ -36,14 +35,6 @@ public class UniWebViewMessage
         string rest = sep < 0 ? rawMessage : rawMessage.Substring(sep + 3);
         int q = rest.IndexOf('?');
         path = q < 0 ? rest : rest.Substring(0, q);
-        if (q < 0) return;
-        foreach (string pair in rest.Substring(q + 1).Split('&'))
-        {
-            if (pair.Length == 0) continue;
-            int eq = pair.IndexOf('=');
-            string k = Uri.UnescapeDataString(eq < 0 ? pair : pair.Substring(0, eq));
-            args[k] = eq < 0 ? string.Empty : Uri.UnescapeDataString(pair.Substring(eq + 1));
-        }
     }
 }
 
