@@ -3,6 +3,7 @@
 // Destroy(obj) takes effect at the end of the frame (Engine.Frame), DestroyImmediate at once; a destroyed
 // object compares equal to null and converts to false. GameObjects made by Resources/AssetBundle are
 // assets: not in the scene, never active, and their Instantiate clones are scene objects.
+// AddComponent gives a script empty arrays for its serialized array fields, as Unity's serializer does.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -113,6 +114,15 @@ namespace UnityEngine
                         f.SetValue(to, Remap(f.GetValue(from), map));
         }
 
+        // A new script's serialized arrays start empty, never null, as Unity's serializer leaves them.
+        internal static void InitArrays(MonoBehaviour c)
+        {
+            for (Type t = c.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (f.FieldType.IsArray && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && IsSerializable(f.FieldType) && f.GetValue(c) == null)
+                        f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+        }
+
         static bool IsSerializable(Type t)
         {
             if (t.IsArray) return IsSerializable(t.GetElementType());
@@ -218,6 +228,7 @@ namespace UnityEngine
             c.m_GameObject = this;
             m_Components.Add(c);
             MonoBehaviour mb = c as MonoBehaviour;
+            if (mb != null) InitArrays(mb);
             if (mb != null && activeInHierarchy) mb.Activate();
             return c;
         }
