@@ -676,7 +676,7 @@ public class UICutPageView : MonoBehaviour
         }
 
         var leftIndex = middleIndex; //左边
-        float leftXPos = 0 - Int32.Parse((itemW*0.5f) + "") - itemSpace; //左上方图片的Ｘ　坐标
+        float leftXPos = 0 - itemW*0.5f - itemSpace; //左上方图片的Ｘ　坐标
         var lScale = 1f;
         float tWidth = 0;
         var vec3 = new Vector3(0, 0, 0);
@@ -710,7 +710,7 @@ public class UICutPageView : MonoBehaviour
         }
 
         var rightIndex = middleIndex; //右边
-        float rightXPos = Int32.Parse((itemW*0.5f) + "") + itemSpace;
+        float rightXPos = itemW*0.5f + itemSpace;
         var rScale = 1f;
         float tw = 0;
         while (rightIndex < itemsCount - 1)

@@ -8,16 +8,14 @@ public class Gesture
     public Vector2 position;
     public GameObject pickedUIElement;
 
-    // The host feeds the UI element under the finger; the finger is over a rect when that element
-    // is the rect's object or lies inside it.
+    // Whether the finger's current position lies in the rect on screen. UI sits on a screen-space
+    // overlay canvas, so world units are screen pixels; the rect is centred on the transform.
     public bool IsOverRectTransform(RectTransform tr, Camera camera = null)
     {
-        if (tr == null || pickedUIElement == null) return false;
-        for (Transform t = pickedUIElement.transform; t != null; t = t.parent)
-        {
-            if (t == tr.transform) return true;
-        }
-        return false;
+        if (tr == null) return false;
+        Vector3 c = tr.position, s = tr.lossyScale;
+        Rect r = tr.rect;
+        return Mathf.Abs(position.x - c.x) <= Mathf.Abs(r.width * s.x) / 2 && Mathf.Abs(position.y - c.y) <= Mathf.Abs(r.height * s.y) / 2;
     }
 }
 
