@@ -14,7 +14,7 @@ using BestHTTP.Forms;
 
 namespace BestHTTP
 {
-    public enum HTTPMethods { Get, Head, Post, Put, Delete, Patch }
+    public enum HTTPMethods : byte { Get, Head, Post, Put, Delete, Patch }
 
     public enum HTTPRequestStates { Initial, Queued, Processing, Finished, Error, Aborted, ConnectionTimedOut, TimedOut }
 
