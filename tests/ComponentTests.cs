@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using System.IO.Compression;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -10,52 +9,13 @@ using Xunit;
 // a bundle is a folder of PNGs under the data path, Resources live under Application.dataPath + "/Resources/".
 public class ComponentTests
 {
-    static uint Crc(byte[] data)
-    {
-        uint c = 0xFFFFFFFF;
-        foreach (byte b in data)
-        {
-            c ^= b;
-            for (int k = 0; k < 8; k++)
-                c = (c & 1) != 0 ? 0xEDB88320 ^ (c >> 1) : c >> 1;
-        }
-        return ~c;
-    }
-
-    static void Chunk(Stream s, string type, byte[] data)
-    {
-        byte[] body = new byte[4 + data.Length];
-        System.Text.Encoding.ASCII.GetBytes(type).CopyTo(body, 0);
-        data.CopyTo(body, 4);
-        s.Write(BigEndian((uint)data.Length), 0, 4);
-        s.Write(body, 0, body.Length);
-        s.Write(BigEndian(Crc(body)), 0, 4);
-    }
-
-    static byte[] BigEndian(uint v)
-    {
-        return new byte[] { (byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v };
-    }
-
     // Writes blank (transparent) w x h RGBA PNGs named names[i] + ".png" into dir.
     static string Pngs(string dir, int w, int h, params string[] names)
     {
         Directory.CreateDirectory(dir);
-        MemoryStream z = new MemoryStream();
-        using (ZLibStream zs = new ZLibStream(z, CompressionLevel.Fastest, true))
-            zs.Write(new byte[h * (1 + 4 * w)], 0, h * (1 + 4 * w));
-        MemoryStream png = new MemoryStream();
-        png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, 0, 8);
-        byte[] ihdr = new byte[13];
-        BigEndian((uint)w).CopyTo(ihdr, 0);
-        BigEndian((uint)h).CopyTo(ihdr, 4);
-        ihdr[8] = 8;
-        ihdr[9] = 6;
-        Chunk(png, "IHDR", ihdr);
-        Chunk(png, "IDAT", z.ToArray());
-        Chunk(png, "IEND", new byte[0]);
+        byte[] png = TestPng.Encode(w, h, (x, y) => new Color32());
         foreach (string n in names)
-            File.WriteAllBytes(Path.Combine(dir, n + ".png"), png.ToArray());
+            File.WriteAllBytes(Path.Combine(dir, n + ".png"), png);
         return dir;
     }
 
