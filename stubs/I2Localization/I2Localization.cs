@@ -1,6 +1,6 @@
 // Stand-in for I2 Localization (I2.Loc): LocalizationManager looks terms up in the LanguageSource components
 // the host adds to the scene; a source imports its terms from CSV ("Key,Name [code],...") or from its Google
-// web service (a JSON object of sheet name -> CSV text, with an optional "version").
+// web service (a JSON object of sheet name -> CSV text; other values, such as "version", are skipped).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -9,7 +9,7 @@ using UnityEngine;
 
 namespace I2.Loc
 {
-    public enum eSpreadsheetUpdateMode { None, Replace, Merge, AddNewTerms }
+    public enum eSpreadsheetUpdateMode { Replace, Merge }
 
     public static class LocalizationManager
     {
@@ -101,7 +101,6 @@ namespace I2.Loc
 
         public string Google_WebServiceURL;
         public string Google_SpreadsheetKey;
-        string googleVersion = "0";
         internal readonly List<LanguageData> mLanguages = new List<LanguageData>();
         internal readonly Dictionary<string, string[]> mTerms = new Dictionary<string, string[]>();
 
@@ -119,9 +118,7 @@ namespace I2.Loc
         public WWW Import_Google_CreateWWWcall(bool ForceUpdate = false)
         {
             if (string.IsNullOrEmpty(Google_WebServiceURL) || string.IsNullOrEmpty(Google_SpreadsheetKey)) return null;
-            string url = string.Format("{0}?key={1}&action=GetLanguageSource&version={2}", Google_WebServiceURL,
-                Uri.EscapeDataString(Google_SpreadsheetKey), ForceUpdate ? "0" : googleVersion);
-            return new WWW(url);
+            return new WWW(Google_WebServiceURL + "?key=" + Uri.EscapeDataString(Google_SpreadsheetKey) + "&action=GetLanguageSource&version=0");
         }
 
         // Imports every sheet of the answer ("Default" holds the terms without a category); returns an error or "".
@@ -129,7 +126,6 @@ namespace I2.Loc
         {
             Hashtable data = MiniJSON.jsonDecode(JsonString) as Hashtable;
             if (data == null) return "Invalid JSON from the Google web service";
-            if (data["version"] != null) googleVersion = data["version"].ToString();
             List<string> sheets = new List<string>();
             foreach (DictionaryEntry e in data)
             {
@@ -180,8 +176,7 @@ namespace I2.Loc
                 if (key.Length == 0) continue;
                 if (!string.IsNullOrEmpty(Category)) key = Category + "/" + key;
                 string[] values;
-                bool exists = mTerms.TryGetValue(key, out values);
-                if (exists && UpdateMode == eSpreadsheetUpdateMode.AddNewTerms) continue;
+                mTerms.TryGetValue(key, out values);
                 if (values == null || values.Length < mLanguages.Count) Array.Resize(ref values, mLanguages.Count);
                 for (int c = 1; c < header.Count && c < row.Count; c++)
                 {
