@@ -238,11 +238,6 @@ return rt
             return this[fullName] as LuaFunction;
         }
 
-        public LuaTable GetTable(string fullName)
-        {
-            return this[fullName] as LuaTable;
-        }
-
         // Pushes the value at "a.b.c" (raw lookups from the globals); false and nil on a miss.
         bool PushPath(string fullName)
         {

@@ -19,7 +19,6 @@ namespace UnityEngine
         internal bool m_Destroyed;
 
         public virtual string name { get { return m_Name; } set { m_Name = value; } }
-        public int GetInstanceID() { return m_InstanceID; }
 
         internal static bool IsNull(Object o) { return (object)o == null || o.m_Destroyed; }
         public static bool operator ==(Object x, Object y)
