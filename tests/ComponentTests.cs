@@ -322,32 +322,19 @@ public class ComponentTests
         Assert.Equal(new[] { "c1@12", "c2@16", "c0@8", "c1@12" }, shown);
     }
 
-    // The red channel of three vertices at y = 0, 10 and 5, all (9, 9, 9, 9), after the effect.
-    static string GradientReds(Gradient g)
-    {
-        List<UIVertex> verts = new List<UIVertex>();
-        foreach (float y in new float[] { 0, 10, 5 })
-        {
-            UIVertex v = new UIVertex();
-            v.position = new Vector3(0, y, 0);
-            v.color = new Color32(9, 9, 9, 9);
-            verts.Add(v);
-        }
-        VertexHelper vh = new VertexHelper();
-        vh.AddUIVertexTriangleStream(verts);
-        g.ModifyMesh(vh);
-        vh.GetUIVertexStream(verts);
-        return string.Join(" ", verts.ConvertAll(v => v.color.r));
-    }
-
     [Fact]
     public void GradientColoursVerticesBottomToTop()
     {
         TestHost.Start();
-        Gradient g = new GameObject("label", typeof(Text)).AddComponent<Gradient>();
-        Assert.Equal("0 255 127", GradientReds(g));
+        Text label = new GameObject("label").AddComponent<Text>();
+        label.color = new Color32(9, 9, 9, 9);
+        Gradient g = label.gameObject.AddComponent<Gradient>();
+        Engine.Frame();
+        // The rect's two triangles (bottom left, top left, top right; top right, bottom right, bottom left).
+        Assert.Equal("0 255 255 255 0 0", string.Join(" ", label.mesh.ConvertAll(v => v.color.r)));
         g.enabled = false;
-        Assert.Equal("9 9 9", GradientReds(g));
+        Engine.Frame();
+        Assert.Equal("9 9 9 9 9 9", string.Join(" ", label.mesh.ConvertAll(v => v.color.r)));
     }
 
     [Fact]

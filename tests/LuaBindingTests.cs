@@ -142,18 +142,10 @@ public class LuaBindingTests : IDisposable
         Assert.Equal("invalid arguments to ctor method: System.ComponentModel.Win32Exception.New", r[4]);
     }
 
-    class Element : ICanvasElement
-    {
-        public void Rebuild(CanvasUpdate executing) { }
-        public void LayoutComplete() { }
-        public void GraphicUpdateComplete() { }
-        public bool IsDestroyed() { return false; }
-    }
-
     [Fact]
     public void CanvasUpdateRegistryQueuesAnElement()
     {
-        lua["el"] = new Element();
+        lua["el"] = new GameObject("el").AddComponent<Image>();
         object[] r = Run(@"
             local R = UnityEngine.UI.CanvasUpdateRegistry
             local first, second = R.TryRegisterCanvasElementForLayoutRebuild(el), R.TryRegisterCanvasElementForLayoutRebuild(el)

@@ -1,6 +1,6 @@
 // Stand-in for Unity's engine (UI part): UnityEngine.UI graphics and their value types, CanvasGroup, Animator,
 // UnityEngine.EventSystems and UnityEngine.SceneManagement as the project uses them. Nothing is drawn: a
-// graphic is its state. Adding a UI component gives its GameObject a RectTransform.
+// graphic is its state and its mesh. Adding a UI component gives its GameObject a RectTransform.
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
 
@@ -73,11 +73,41 @@ namespace UnityEngine.EventSystems
 
 namespace UnityEngine.UI
 {
-    public abstract class Graphic : UIBehaviour
+    // A graphic is a canvas element: enabling it queues a graphic rebuild, which makes its mesh (its rect
+    // as two triangles in its colour) and lets the object's mesh effects modify it. Nothing draws the mesh;
+    // `mesh` keeps it for the host.
+    public abstract class Graphic : UIBehaviour, ICanvasElement
     {
+        readonly List<UIVertex> m_Mesh = new List<UIVertex>();
         [field: SerializeField] public virtual Color color { get; set; } = Color.white;
         public RectTransform rectTransform { get { return (RectTransform)transform; } }
+        public List<UIVertex> mesh { get { return m_Mesh; } }
         public virtual void SetNativeSize() { }
+        void OnEnable() { SetVerticesDirty(); }
+        public void SetVerticesDirty() { CanvasUpdateRegistry.RegisterCanvasElementForGraphicRebuild(this); }
+
+        public void Rebuild(CanvasUpdate executing)
+        {
+            if (executing != CanvasUpdate.PreRender) return;
+            Rect r = rectTransform.rect;
+            Vector3[] corners = { new Vector3(r.x, r.y, 0), new Vector3(r.x, r.yMax, 0), new Vector3(r.xMax, r.yMax, 0), new Vector3(r.xMax, r.y, 0) };
+            List<UIVertex> quad = new List<UIVertex>();
+            foreach (int i in new int[] { 0, 1, 2, 2, 3, 0 })
+            {
+                UIVertex v = new UIVertex();
+                v.position = corners[i];
+                v.color = color;
+                quad.Add(v);
+            }
+            VertexHelper vh = new VertexHelper();
+            vh.AddUIVertexTriangleStream(quad);
+            foreach (Component c in gameObject.m_Components)
+                if (c is BaseMeshEffect) ((BaseMeshEffect)c).ModifyMesh(vh);
+            vh.GetUIVertexStream(m_Mesh);
+        }
+        public void LayoutComplete() { }
+        public void GraphicUpdateComplete() { }
+        public bool IsDestroyed() { return this == null; }
     }
 
     public abstract class MaskableGraphic : Graphic { }
@@ -117,8 +147,16 @@ namespace UnityEngine.UI
 
     public class Button : Selectable { }
 
+    // Turning an effect on or off queues its graphic's rebuild.
     public abstract class BaseMeshEffect : UIBehaviour
     {
+        void OnEnable() { SetDirty(); }
+        void OnDisable() { SetDirty(); }
+        void SetDirty()
+        {
+            Graphic graphic = GetComponent<Graphic>();
+            if (graphic != null) graphic.SetVerticesDirty();
+        }
         public abstract void ModifyMesh(VertexHelper vh);
     }
 
