@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using System.Runtime.InteropServices;
 using LuaInterface;
 using SLua;
 
@@ -13,8 +12,6 @@ public delegate void Callback<T>(T arg);
 [CustomLuaClass]
 public class API
 {
-    const string SCDLL = "sc_core";
-
     public static LuaState env;
     public static Hashtable BundleTable = new Hashtable();
     public static bool usingDebug = false;
@@ -79,11 +76,8 @@ public class API
 
     public static void EncryptAll(ref byte[] input)
     {
-        rc4(input, input.Length);
+        SC_API.RC4(ref input);
     }
-
-    [DllImport(SCDLL, CallingConvention = CallingConvention.Cdecl)]
-    extern static int rc4([In, Out] byte[] filestr, int filelen);
 }
 
 public class Lua

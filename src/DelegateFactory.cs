@@ -29,11 +29,8 @@ public class DelegateFactory
         ValueTuple<Type, LuaFunction, LuaTable> key = new ValueTuple<Type, LuaFunction, LuaTable>(t, func, self);
         Delegate d;
 
-        lock (made)
-        {
-            if (made.TryGetValue(key, out d))
-                return d;
-        }
+        if (made.TryGetValue(key, out d))
+            return d;
 
         MethodInfo invoke = t.GetMethod("Invoke");
         ParameterInfo[] ps = invoke == null ? null : invoke.GetParameters();
@@ -48,8 +45,7 @@ public class DelegateFactory
 
         d = Delegate.CreateDelegate(t, new LuaHandler(func, self), call);
 
-        lock (made)
-            made[key] = d;
+        made[key] = d;
 
         return d;
     }

@@ -3,11 +3,8 @@ using LuaInterface;
 /// <summary>
 /// A card as PokerUtil hands it to Lua: Sname is the code without "gt_".
 /// </summary>
-public class PokerInfo
+public class PokerInfo : Pokercard
 {
-    public string Sname;
-    public int Type;
-    public int Num;
 }
 
 /// <summary>

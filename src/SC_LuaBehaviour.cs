@@ -37,6 +37,8 @@ public class SC_LuaBehaviour : MonoBehaviour
         LuaFunction f = Lua.main.GetFunction(luaName + "." + func);
         if (f == null)
             return null;
-        return f.Call(args);
+        object[] r = f.Call(args);
+        f.Dispose();
+        return r;
     }
 }

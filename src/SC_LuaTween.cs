@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 using DG.Tweening;
 using GardeVio;
 using LuaInterface;
@@ -16,9 +15,6 @@ public static class SC_LuaTween
         CanvasGroup group = go.GetComponent<CanvasGroup>();
         if (group != null)
             DOTween.Kill(group);
-        Graphic graphic = go.GetComponent<Graphic>();
-        if (graphic != null)
-            DOTween.Kill(graphic);
     }
 
     public static Tweener DOLocalMoveX(this GameObject go, float endValue, float duration, bool snapping = false, EaseType ease = EaseType.OutQuad, LuaFunction onComplete = null)
@@ -42,13 +38,11 @@ public static class SC_LuaTween
     }
 
     /// <summary>
-    /// Fades the object's CanvasGroup, or else its Graphic.
+    /// Fades the object's CanvasGroup.
     /// </summary>
     public static Tweener DOFade(this GameObject go, float endValue, float duration, bool snapping = false, EaseType ease = EaseType.OutQuad, LuaFunction onComplete = null)
     {
-        CanvasGroup group = go.GetComponent<CanvasGroup>();
-        Tweener t = group != null ? group.DOFade(endValue, duration) : go.GetComponent<Graphic>().DOFade(endValue, duration);
-        return Setup(t, ease, onComplete);
+        return Setup(go.GetComponent<CanvasGroup>().DOFade(endValue, duration), ease, onComplete);
     }
 
     static Tweener Setup(Tweener t, EaseType ease, LuaFunction onComplete)

@@ -76,6 +76,12 @@ public class AtlasTests
         Assert.Equal(a.rect, c.rect);
         Assert.False(Overlap(b.rect, c.rect));
 
+        // The freed sprite's url goes with it: adding the image again makes it findable again.
+        Sprite again = AtlasManager.Add(png, scene, url);
+        Assert.Same(again, AtlasManager.GetByUrl(scene, url));
+        AtlasManager.Remove(again);
+        AtlasManager.Remove(again);
+
 
         AtlasManager.Remove(b);
         AtlasManager.Remove(c);

@@ -29,11 +29,13 @@ namespace RuntimeAtlas
 			public Sprite sprite;
 			public int viewnum;
 			public string md5str;
+			public string url;
 			public SpriteMeta(AtlasMeta atlas,Rect rect,string scene,string url = null)
 			{
 				this.atlas = atlas;
 				this.rect = rect;
 				this.scene = scene;
+				this.url = url;
 				this.sprite = Sprite.Create (atlas.atlas, rect, AtlasManager.pi);
 				
 			}
@@ -231,6 +233,8 @@ namespace RuntimeAtlas
 					// When views reach zero, the region goes back to the packer for reuse.
 					meta.atlas.packer.freeRectangles.Add(meta.rect);
 					meta.atlas.sprites.Remove(meta);
+					if (meta.url != null)
+						meta.atlas.urlSort.Remove(meta.url);
 					allsprites.Remove(meta);
 					spriteToMeta.Remove(sprite);
 					

@@ -13,12 +13,13 @@ namespace RuntimeAtlas
 			RectBestAreaFit
 		}
 
-		bool allowRotations;
 		public List<Rect> freeRectangles = new List<Rect>();
 
+		/// <summary>
+		/// Rects are placed as given; the atlas copies pixels unrotated.
+		/// </summary>
 		public AtlasPacker(int width, int height, bool rotations)
 		{
-			allowRotations = rotations;
 			freeRectangles.Add(new Rect(0, 0, width, height));
 		}
 
@@ -33,10 +34,16 @@ namespace RuntimeAtlas
 			for (int i = 0; i < freeRectangles.Count; i++)
 			{
 				Rect free = freeRectangles[i];
+				if (free.width < width || free.height < height)
+					continue;
 				float area = free.width * free.height - width * height;
-				TryPlace(free, width, height, area, ref best, ref bestArea, ref bestShort);
-				if (allowRotations)
-					TryPlace(free, height, width, area, ref best, ref bestArea, ref bestShort);
+				float shortSide = Mathf.Min(free.width - width, free.height - height);
+				if (area < bestArea || (area == bestArea && shortSide < bestShort))
+				{
+					best = new Rect(free.x, free.y, width, height);
+					bestArea = area;
+					bestShort = shortSide;
+				}
 			}
 			if (best.width == 0 || best.height == 0)
 				return best;
@@ -51,19 +58,6 @@ namespace RuntimeAtlas
 			}
 			PruneFreeList();
 			return best;
-		}
-
-		static void TryPlace(Rect free, int width, int height, float area, ref Rect best, ref float bestArea, ref float bestShort)
-		{
-			if (free.width < width || free.height < height)
-				return;
-			float shortSide = Mathf.Min(free.width - width, free.height - height);
-			if (area < bestArea || (area == bestArea && shortSide < bestShort))
-			{
-				best = new Rect(free.x, free.y, width, height);
-				bestArea = area;
-				bestShort = shortSide;
-			}
 		}
 
 		bool SplitFreeNode(Rect free, Rect used)

@@ -1,9 +1,8 @@
-// Stand-in for DOTween (DG.Tweening): tweens on Transform, CanvasGroup and Graphic that advance on the
+// Stand-in for DOTween (DG.Tweening): tweens on Transform and CanvasGroup that advance on the
 // engine's frame loop (Engine.Tick, Time.deltaTime), with eases, delays, OnUpdate/OnComplete and Kill by target.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace DG.Tweening.Core
 {
@@ -200,17 +199,6 @@ namespace DG.Tweening
         {
             float from = 0f;
             return new Tweener(target, duration, () => from = target.alpha, e => target.alpha = Lerp(from, endValue, e));
-        }
-
-        public static Tweener DOFade(this Graphic target, float endValue, float duration)
-        {
-            float from = 0f;
-            return new Tweener(target, duration, () => from = target.color.a, e =>
-            {
-                Color c = target.color;
-                c.a = Lerp(from, endValue, e);
-                target.color = c;
-            });
         }
     }
 
