@@ -52,9 +52,10 @@ public class LocalisationTests : IDisposable
             LM.SetLanguage('en_US')
             local all, others = LM.GetAllLang(), LM.GetAllLangExceptCurr()
             return calls, seen, cur, name, text, LM.GetLang('BRACES'), LM.GetCodeFromLang('Japanese'),
-                #all, all[1], all[4], #others, others[1], others[3], LM.GetLang('HELLO', 'Bo', 'x')");
+                #all, all[1], all[4], #others, others[1], others[3], LM.GetLang('HELLO', 'Bo', 'x'),
+                pcall(function() LM.CurrentLanguage = 'x' end)");
         Assert.Equal(new object[] { 1L, "zh_CN", "zh_CN", "Chinese (Simplified)", "你好 Ann\n3", "{x}", "ja",
-            4L, "English", "Japanese", 3L, "Chinese (Simplified)", "Japanese", "Hello Bo\nx" }, r);
+            4L, "English", "Japanese", 3L, "Chinese (Simplified)", "Japanese", "Hello Bo\nx", false }, r[..15]);
         Assert.Equal(new List<string> { "en-US", "zh-CN", "zh-TW", "ja" }, LanguageManager.GetAllLanguages());
     }
 
@@ -64,12 +65,13 @@ public class LocalisationTests : IDisposable
         string sheet = "Key,English [en-US],Chinese (Simplified) [zh-CN]\nHELLO,Hi from the sheet,表格\n";
         string json = "{\"version\":\"7\",\"Default\":\"" + sheet.Replace("\n", "\\n") + "\"}";
         List<string> asked = new List<string>();
-        HttpListener server = Serve(ctx =>
+        LocalServer server = new LocalServer();
+        server.Answer = query =>
         {
-            string key = ctx.Request.QueryString["key"];
-            lock (asked) asked.Add(key + " " + ctx.Request.QueryString["action"]);
-            return key == "fresh" ? json : "\"\"";
-        }, out string url);
+            lock (asked) asked.Add(query["key"] + " " + query["action"]);
+            return query["key"] == "fresh" ? json : "\"\"";
+        };
+        string url = server.Url + "exec";
         StringWriter log = new StringWriter();
         TextWriter oldOut = Console.Out;
         try
@@ -104,7 +106,7 @@ public class LocalisationTests : IDisposable
         }
         finally
         {
-            server.Close();
+            server.Dispose();
         }
     }
 
@@ -213,31 +215,5 @@ public class LocalisationTests : IDisposable
     static string SourceFile([CallerFilePath] string path = "")
     {
         return path;
-    }
-
-    // A local web service on a free port; answer(context) gives the body.
-    static HttpListener Serve(Func<HttpListenerContext, string> answer, out string url)
-    {
-        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        url = "http://127.0.0.1:" + port + "/exec";
-        HttpListener server = new HttpListener();
-        server.Prefixes.Add("http://127.0.0.1:" + port + "/");
-        server.Start();
-        new Thread(() =>
-        {
-            while (server.IsListening)
-            {
-                HttpListenerContext ctx;
-                try { ctx = server.GetContext(); }
-                catch (Exception) { return; }
-                byte[] body = Encoding.UTF8.GetBytes(answer(ctx));
-                ctx.Response.OutputStream.Write(body, 0, body.Length);
-                ctx.Response.Close();
-            }
-        }) { IsBackground = true }.Start();
-        return server;
     }
 }

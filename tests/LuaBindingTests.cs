@@ -1,6 +1,6 @@
 using System;
 using System.ComponentModel;
-using I2.Loc;
+using System.IO;
 using LuaInterface;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -160,8 +160,11 @@ public class LuaBindingTests : IDisposable
         Run(@"
             ups = 0
             function onUp(g) ups = ups + 1; lastX = g.position.x end
+            pad = { downs = 0 }
+            function pad.down(self, g) self.downs = self.downs + 1 end
             EasyTouchUtil.Init()
-            EasyTouchUtil.AddTouchUp(onUp)");
+            EasyTouchUtil.AddTouchUp(onUp)
+            EasyTouchUtil.onTouchDown = EasyTouchUtil.EasyTouchHandler(pad.down, pad)");
         EasyTouch.FeedTouchStart(new Vector2(3, 4));
         EasyTouch.FeedTouchEnd(new Vector2(7, 4));
         Run("EasyTouchUtil.RemoveTouchUp(onUp)");
@@ -170,25 +173,21 @@ public class LuaBindingTests : IDisposable
         EasyTouchUtil.Release();
         Assert.Equal(1L, lua["ups"]);
         Assert.Equal(7.0, lua["lastX"]);
+        Assert.Equal(new object[] { 2L }, Run("return pad.downs"));
     }
 
     [Fact]
-    public void LanguageManagerStaticLib()
+    public void StartComponentRunsTheMainScriptOnTheMainState()
     {
-        GameObject go = new GameObject("I2");
-        go.AddComponent<LanguageSource>().Import_CSV("", "Key,English [en-US],Chinese [zh-CN]\nhello,Hi {0},你好 {0}");
-        object[] r = Run(@"
-            local LM = I2.Loc.LanguageManager
-            local changed = 0
-            local function onChange() changed = changed + 1 end
-            LM.AddHandler(onChange)
-            LM.SetLanguage('zh_CN')
-            LM.RemoveHandler(onChange)
-            LM.SetLanguage('en_US')
-            LM.SetLanguage('zh_CN')
-            local all = LM.GetAllLang()
-            return LM.GetLang('hello', 'Lua'), LM.CurrentLanguage, LM.CurrentLanguageName, changed, #all, all[1], pcall(function() LM.CurrentLanguage = 'x' end)");
-        Assert.Equal(new object[] { "你好 Lua", "zh_CN", "Chinese", 1L, 2L, "English", false }, r[..7]);
+        TestHost.Start();
+        Directory.CreateDirectory(Util.GetDataPath() + "lua");
+        File.WriteAllText(Util.GetDataPath() + "lua/" + Configs.mainLua + ".lua", "started = Configs.mainLua");
+        LuaMain main = new GameObject("Main").AddComponent<LuaMain>();
+        Engine.Frame();
+        Assert.True(main.isDone);
+        Assert.Same(API.env, Lua.main);
+        Assert.Equal(Configs.mainLua, Lua.main["started"]);
+        Assert.Null(lua["started"]);
     }
 
     [Fact]

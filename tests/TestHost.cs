@@ -8,9 +8,13 @@ using UnityEngine;
 // and the main Lua state created and bound as the start component does.
 static class TestHost
 {
+    static string last;
+
     public static string Start()
     {
         Engine.Reset();
+        if (last != null && Directory.Exists(last))
+            Directory.Delete(last, true);
         string root = Path.Combine(Path.GetTempPath(), "gametest_" + Guid.NewGuid().ToString("N"));
         Application.persistentDataPath = Path.Combine(root, "data");
         Application.dataPath = Path.Combine(root, "app");
@@ -19,6 +23,7 @@ static class TestHost
         Directory.CreateDirectory(Application.persistentDataPath);
         Directory.CreateDirectory(Application.dataPath);
         Directory.CreateDirectory(Application.streamingAssetsPath);
+        last = root;
         if (API.env == null)
         {
             API.env = new LuaState();
