@@ -1,9 +1,8 @@
-// Stand-in for LeanTween: linear tweens of local position, scale and UI/sprite alpha, and delayed calls,
+// Stand-in for LeanTween: linear tweens of local position, scale and sprite alpha, and delayed calls,
 // advanced on the engine's frame loop (Engine.Tick, Time.deltaTime), with delays, update and complete callbacks.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 
 public class LTDescr
 {
@@ -177,34 +176,26 @@ public static class LeanTween
         });
     }
 
-    // Fades the colour alpha of the Graphics and SpriteRenderers on the object and its children,
-    // each from the alpha it had when the tween started.
+    // Fades the colour alpha of the SpriteRenderers on the object and its children, each from the alpha
+    // it had when the tween started; UI graphics are left as they are. The value handed to onUpdate
+    // runs from the first renderer's alpha (1 when there is none) to the target.
     public static LTDescr alpha(GameObject gameObject, float to, float time)
     {
-        Graphic[] graphics = null;
         SpriteRenderer[] sprites = null;
         float[] from = null;
         float start = 1f;
         return Add(gameObject, time, () =>
         {
-            graphics = gameObject.GetComponentsInChildren<Graphic>(true);
             sprites = gameObject.GetComponentsInChildren<SpriteRenderer>(true);
-            from = new float[graphics.Length + sprites.Length];
-            for (int i = 0; i < graphics.Length; i++) from[i] = graphics[i].color.a;
-            for (int i = 0; i < sprites.Length; i++) from[graphics.Length + i] = sprites[i].color.a;
+            from = new float[sprites.Length];
+            for (int i = 0; i < sprites.Length; i++) from[i] = sprites[i].color.a;
             if (from.Length > 0) start = from[0];
         }, r =>
         {
-            for (int i = 0; i < graphics.Length; i++)
-            {
-                Color c = graphics[i].color;
-                c.a = Lerp(from[i], to, r);
-                graphics[i].color = c;
-            }
             for (int i = 0; i < sprites.Length; i++)
             {
                 Color c = sprites[i].color;
-                c.a = Lerp(from[graphics.Length + i], to, r);
+                c.a = Lerp(from[i], to, r);
                 sprites[i].color = c;
             }
             return Lerp(start, to, r);
