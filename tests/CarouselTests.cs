@@ -48,7 +48,7 @@ public class CarouselTests
 
     static Color Pic(Transform game, string layer = "pic")
     {
-        return game.Find("icon/" + layer).GetComponent<Image>().color;
+        return game.Find("icon").Find(layer).GetComponent<Image>().color;
     }
 
     static void At(Transform t, Vector3 p, float scale)

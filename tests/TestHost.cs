@@ -19,7 +19,6 @@ static class TestHost
         Application.persistentDataPath = Path.Combine(root, "data");
         Application.dataPath = Path.Combine(root, "app");
         Application.streamingAssetsPath = Path.Combine(root, "streaming");
-        Application.temporaryCachePath = Path.Combine(root, "cache");
         Directory.CreateDirectory(Application.persistentDataPath);
         Directory.CreateDirectory(Application.dataPath);
         Directory.CreateDirectory(Application.streamingAssetsPath);

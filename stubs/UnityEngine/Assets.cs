@@ -238,7 +238,7 @@ namespace UnityEngine
     }
 
     // HTTP GET on a background task; isDone turns true when the answer (or the failure) is in.
-    public sealed class WWW : CustomYieldInstruction
+    public sealed class WWW
     {
         static readonly HttpClient s_Client = new HttpClient();
         volatile bool m_Done;
@@ -264,6 +264,5 @@ namespace UnityEngine
         public bool isDone { get { return m_Done; } }
         public string error { get { return m_Done ? m_Error : null; } }
         public string text { get { return m_Done ? Encoding.UTF8.GetString(m_Bytes) : ""; } }
-        public override bool keepWaiting { get { return !m_Done; } }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for Unity's engine (scripts): Behaviour, MonoBehaviour with its messages found by reflection
-// (Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy), coroutines and yield instructions,
+// (Awake, OnEnable, Start, Update, OnDisable, OnDestroy), coroutines (by IEnumerator or by name),
 // and the inspector attributes the project uses.
 using System;
 using System.Collections;
@@ -30,7 +30,7 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        internal enum Msg { Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy }
+        internal enum Msg { Awake, OnEnable, Start, Update, OnDisable, OnDestroy }
         static readonly Dictionary<Type, MethodInfo[]> s_Messages = new Dictionary<Type, MethodInfo[]>();
         internal bool m_Awoken, m_Started, m_Live;
 
@@ -71,49 +71,29 @@ namespace UnityEngine
         }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-        public Coroutine StartCoroutine(string methodName, object value)
+        public Coroutine StartCoroutine(string methodName)
         {
             for (Type t = GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
-                foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (m.Name == methodName && typeof(IEnumerator).IsAssignableFrom(m.ReturnType) && m.GetParameters().Length == (value == null ? 0 : 1))
-                        return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, value == null ? null : new object[] { value }), methodName);
+            {
+                MethodInfo m = t.GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+                if (m != null && typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
+                    return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, null), methodName);
+            }
             Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
             return null;
         }
         public void StopCoroutine(string methodName) { Engine.StopCoroutines(c => c.m_Owner == this && c.m_Method == methodName); }
-        public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(c => c.m_Owner == this && c.m_Root == routine); }
-        public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(c => c == routine); }
         public void StopAllCoroutines() { Engine.StopCoroutines(c => c.m_Owner == this); }
     }
 
-    public class YieldInstruction { }
-
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour m_Owner;
         internal string m_Method;
-        internal IEnumerator m_Root;
-        internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
+        internal IEnumerator m_Routine;
         internal bool m_Done;
-        internal object m_Wait;
         internal int m_WaitFrame;
-        internal float m_WaitUntil;
         internal Coroutine() { }
-    }
-
-    public sealed class WaitForSeconds : YieldInstruction
-    {
-        internal float m_Seconds;
-        public WaitForSeconds(float seconds) { m_Seconds = seconds; }
-    }
-
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public void Reset() { }
     }
 
     [AttributeUsage(AttributeTargets.Field)]

@@ -1,7 +1,7 @@
 // Stand-in for Unity's engine (player loop): Engine is the host's frame loop (not part of Unity's API),
 // Time is driven by it. One Engine.Frame(dt): Time advances, Start for new behaviours, Update,
-// coroutines step, the Tick event (tween and HTTP stand-ins), actions posted with Post, LateUpdate,
-// canvas rebuilds, then objects whose Destroy is due are destroyed.
+// coroutines step, the Tick event (the tween stand-ins), actions posted with Post (HTTP callbacks),
+// canvas rebuilds, then the objects Destroy was called on are destroyed.
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
@@ -13,7 +13,7 @@ namespace UnityEngine
     {
         internal static readonly List<GameObject> s_Objects = new List<GameObject>();
         static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
-        static readonly List<KeyValuePair<Object, float>> s_Destroys = new List<KeyValuePair<Object, float>>();
+        static readonly List<Object> s_Destroys = new List<Object>();
         static readonly ConcurrentQueue<Action> s_Posted = new ConcurrentQueue<Action>();
 
         public static event Action Tick;
@@ -25,18 +25,16 @@ namespace UnityEngine
             ForLive(objs, mb => { if (!mb.m_Started) { mb.m_Started = true; mb.Send(MonoBehaviour.Msg.Start); } });
             ForLive(objs, mb => { if (mb.m_Started) mb.Send(MonoBehaviour.Msg.Update); });
             foreach (Coroutine c in s_Coroutines.ToArray())
-                if (!c.m_Done && Ready(c)) Step(c);
+                if (!c.m_Done && Time.frameCount >= c.m_WaitFrame) Step(c);
             Action tick = Tick;
             if (tick != null)
                 foreach (Action a in tick.GetInvocationList()) Run(a);
             Action p;
             for (int n = s_Posted.Count; n > 0 && s_Posted.TryDequeue(out p); n--) Run(p);
-            ForLive(s_Objects.ToArray(), mb => { if (mb.m_Started) mb.Send(MonoBehaviour.Msg.LateUpdate); });
             UI.CanvasUpdateRegistry.PerformUpdate();
-            float now = Time.time;
-            List<KeyValuePair<Object, float>> due = s_Destroys.FindAll(d => d.Value <= now);
-            s_Destroys.RemoveAll(d => d.Value <= now);
-            foreach (KeyValuePair<Object, float> d in due) Object.DestroyImmediate(d.Key);
+            Object[] due = s_Destroys.ToArray();
+            s_Destroys.Clear();
+            foreach (Object d in due) Object.DestroyImmediate(d);
         }
 
         public static void RunFrames(int count, float deltaTime = 1f / 60f)
@@ -91,9 +89,9 @@ namespace UnityEngine
                 }
         }
 
-        internal static void ScheduleDestroy(Object obj, float t)
+        internal static void ScheduleDestroy(Object obj)
         {
-            s_Destroys.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
+            s_Destroys.Add(obj);
         }
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method)
@@ -107,8 +105,7 @@ namespace UnityEngine
             Coroutine c = new Coroutine();
             c.m_Owner = owner;
             c.m_Method = method;
-            c.m_Root = routine;
-            c.m_Stack.Push(routine);
+            c.m_Routine = routine;
             s_Coroutines.Add(c);
             Step(c);
             return c;
@@ -121,41 +118,20 @@ namespace UnityEngine
             s_Coroutines.RemoveAll(c => c.m_Done);
         }
 
-        // Runs the coroutine to its next yield: a nested IEnumerator runs inside it; null and other values
-        // wait one frame, WaitForSeconds waits game time, a Coroutine waits for its end, a
-        // CustomYieldInstruction (WWW) waits while keepWaiting.
+        // Runs the coroutine to its next yield; whatever it yields (the project yields null), it goes on in
+        // the next frame.
         static void Step(Coroutine c)
         {
-            while (!c.m_Done)
+            bool more;
+            try { more = c.m_Routine.MoveNext(); }
+            catch (Exception e) { Debug.LogException(e); more = false; }
+            if (more && !c.m_Done)
             {
-                IEnumerator top = c.m_Stack.Peek();
-                bool more;
-                try { more = top.MoveNext(); }
-                catch (Exception e) { Debug.LogException(e); c.m_Done = true; break; }
-                if (c.m_Done) break;
-                if (!more)
-                {
-                    c.m_Stack.Pop();
-                    if (c.m_Stack.Count == 0) c.m_Done = true;
-                    continue;
-                }
-                object y = top.Current;
-                if (y is IEnumerator && !(y is CustomYieldInstruction)) { c.m_Stack.Push((IEnumerator)y); continue; }
-                c.m_Wait = y;
                 c.m_WaitFrame = Time.frameCount + 1;
-                if (y is WaitForSeconds) c.m_WaitUntil = Time.time + ((WaitForSeconds)y).m_Seconds;
                 return;
             }
+            c.m_Done = true;
             s_Coroutines.Remove(c);
-        }
-
-        static bool Ready(Coroutine c)
-        {
-            object w = c.m_Wait;
-            if (w is WaitForSeconds) return Time.time >= c.m_WaitUntil;
-            if (w is Coroutine) return ((Coroutine)w).m_Done;
-            if (w is CustomYieldInstruction) return !((CustomYieldInstruction)w).keepWaiting;
-            return Time.frameCount >= c.m_WaitFrame;
         }
     }
 

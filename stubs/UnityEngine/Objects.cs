@@ -32,17 +32,13 @@ namespace UnityEngine
         public override int GetHashCode() { return m_InstanceID; }
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
-        public static void Destroy(Object obj) { Destroy(obj, 0f); }
-        public static void Destroy(Object obj, float t) { if (!IsNull(obj)) Engine.ScheduleDestroy(obj, t); }
+        public static void Destroy(Object obj) { if (!IsNull(obj)) Engine.ScheduleDestroy(obj); }
         public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) obj.DestroyNow(); }
         internal virtual void DestroyNow() { m_Destroyed = true; }
         // There are no scene loads in the stand-in, so every object already survives them.
         public static void DontDestroyOnLoad(Object target) { }
 
-        public static Object Instantiate(Object original) { return Clone(original, null, null, false); }
-        public static Object Instantiate(Object original, Transform parent) { return Clone(original, parent, null, false); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, null, position, false, rotation); }
-        public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, null, false); }
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, position, rotation); }
 
         public static Object FindObjectOfType(Type type)
         {
@@ -52,12 +48,11 @@ namespace UnityEngine
                         if (type.IsInstanceOfType(c)) return c;
             return null;
         }
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 
         // Clones a GameObject hierarchy (or the hierarchy of a component's GameObject) with its components.
         // Public and [SerializeField] fields of serializable types are copied as Unity serializes them;
         // references to objects inside the cloned hierarchy are pointed at their clones.
-        static Object Clone(Object original, Transform parent, Vector3? position, bool worldStays, Quaternion rotation = default(Quaternion))
+        static Object Clone(Object original, Vector3 position, Quaternion rotation)
         {
             if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject src = original is GameObject ? (GameObject)original : original is Component ? ((Component)original).gameObject : null;
@@ -68,13 +63,12 @@ namespace UnityEngine
             foreach (KeyValuePair<object, object> kv in map)
                 if (kv.Key is Component && !(kv.Key is Transform)) CopyFields(kv.Key, kv.Value, map);
             Transform rt = root.transform;
-            if (position.HasValue) { rt.m_LocalPosition = position.Value; rt.m_LocalRotation = rotation; }
-            else if (parent == null) rt.m_LocalPosition = src.transform.position;
+            rt.m_LocalPosition = position;
+            rt.m_LocalRotation = rotation;
             GameObject.ChangeActivity(rt, () =>
             {
                 foreach (object o in map.Values)
                     if (o is GameObject) { ((GameObject)o).m_IsAsset = false; Engine.s_Objects.Add((GameObject)o); }
-                if (parent != null) rt.SetParent(parent, worldStays);
             });
             return (Object)map[original];
         }
@@ -277,14 +271,8 @@ namespace UnityEngine
         // down through Transform.Find from each active object named like its first part.
         public static GameObject Find(string name)
         {
-            bool fromRoot = name.StartsWith("/");
-            string[] parts = name.Trim('/').Split(new char[] { '/' }, 2);
             foreach (GameObject go in Engine.s_Objects.ToArray())
-            {
-                if (go.name != parts[0] || !go.activeInHierarchy || (fromRoot && go.transform.m_Parent != null)) continue;
-                Transform t = parts.Length > 1 ? go.transform.Find(parts[1]) : go.transform;
-                if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-            }
+                if (go.name == name && go.activeInHierarchy) return go;
             return null;
         }
         public static GameObject FindWithTag(string tag)
@@ -402,16 +390,9 @@ namespace UnityEngine
         // Finds a child by name, or a descendant by a path "a/b/c"; inactive children are found too.
         public Transform Find(string n)
         {
-            Transform t = this;
-            foreach (string part in n.Split('/'))
-            {
-                Transform next = null;
-                foreach (Transform c in t.m_Children)
-                    if (c.name == part) { next = c; break; }
-                if (next == null) return null;
-                t = next;
-            }
-            return t;
+            foreach (Transform c in m_Children)
+                if (c.name == n) return c;
+            return null;
         }
         public Transform FindChild(string n) { return Find(n); }
 

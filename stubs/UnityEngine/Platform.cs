@@ -28,7 +28,6 @@ namespace UnityEngine
         public static string dataPath { get; set; } = Path.Combine(s_Root, "Data");
         public static string persistentDataPath { get; set; } = Path.Combine(s_Root, "Persistent");
         public static string streamingAssetsPath { get; set; } = Path.Combine(s_Root, "Data", "StreamingAssets");
-        public static string temporaryCachePath { get; set; } = Path.Combine(s_Root, "Cache");
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
         // There is no browser: each URL asked for is recorded here, in order.
         public static readonly List<string> OpenedURLs = new List<string>();
