@@ -149,8 +149,8 @@ namespace UnityEngine
             string dir = Path.Combine(Root, path);
             return Directory.Exists(dir) ? LoadFiles<T>(dir, s_Cache) : new T[0];
         }
-        // Forgets the loaded assets: later loads read the files again.
-        public static void UnloadUnusedAssets() { s_Cache.Clear(); }
+        // Every loaded asset stays referenced by the cache, so there is nothing unused to unload.
+        public static void UnloadUnusedAssets() { }
 
         internal static T[] LoadFiles<T>(string dir, Dictionary<string, Object> cache) where T : Object
         {
