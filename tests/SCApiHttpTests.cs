@@ -1,11 +1,7 @@
 using System;
-using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Text;
-using System.Threading;
 using BestHTTP;
 using RuntimeAtlas;
 using UnityEngine;
