@@ -76,12 +76,18 @@ public class AtlasTests
         Assert.Equal(a.rect, c.rect);
         Assert.False(Overlap(b.rect, c.rect));
 
-        // The freed sprite's url goes with it: adding the image again makes it findable again.
+        // The freed sprite's urls go with it (issue 14 #3: the same image under a second url too), so the
+        // image added again under either url is found.
+        string copy = "http://127.0.0.1/copy.png";
         Sprite again = AtlasManager.Add(png, scene, url);
+        Assert.Same(again, AtlasManager.Add(png, scene, copy));
         Assert.Same(again, AtlasManager.GetByUrl(scene, url));
-        AtlasManager.Remove(again);
-        AtlasManager.Remove(again);
-
+        for (int i = 0; i < 3; i++) AtlasManager.Remove(again);
+        Sprite back = AtlasManager.Add(png, scene, copy);
+        Assert.Same(back, AtlasManager.GetByUrl(scene, copy));
+        Assert.Null(AtlasManager.GetByUrl(scene, url));
+        AtlasManager.Remove(back);
+        AtlasManager.Remove(back);
 
         AtlasManager.Remove(b);
         AtlasManager.Remove(c);

@@ -14,8 +14,8 @@ sealed class Request
     public byte[] Body;
 }
 
-// A test's own HTTP server on 127.0.0.1: answers with Answer(query) when a test sets it, else serves
-// Files by path (honouring "bytes=N-" ranges), answers "got <path>" for other GET/POSTs not ending in
+// A test's own HTTP server on 127.0.0.1: answers with Answer(query), not to be stored, when a test sets it,
+// else serves Files by path (fresh for 60 s, honouring "bytes=N-" ranges), answers "got <path>" for other GET/POSTs not ending in
 // .png/.bin, else 404. Logs each request. Stops on Dispose or after 60 s.
 sealed class LocalServer : IDisposable
 {
@@ -63,6 +63,7 @@ sealed class LocalServer : IDisposable
             if (Answer != null)
             {
                 answer = Encoding.UTF8.GetBytes(Answer(q.QueryString));
+                c.Response.AddHeader("Cache-Control", "no-store");
             }
             else if (file != null)
             {
@@ -73,6 +74,7 @@ sealed class LocalServer : IDisposable
                     c.Response.AddHeader("Content-Range", "bytes " + start + "-" + (file.Length - 1) + "/" + file.Length);
                 }
                 answer = file.AsSpan(start).ToArray();
+                c.Response.AddHeader("Cache-Control", "max-age=60");
             }
             else
             {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Specialized;
 using System.IO;
 using System.Text;
+using System.Threading;
 using BestHTTP;
 using RuntimeAtlas;
 using UnityEngine;
@@ -46,6 +47,16 @@ public class SCApiHttpTests : IDisposable
         Assert.Equal("1", q["x"]);
         Assert.Equal("2", q["a"]);
         Assert.Equal("got /plain", ((HTTPResponse)API.env["plain"]).DataAsText);
+
+        // Issue 14 #1: an answer the server says not to store is asked for again.
+        int polls = 0;
+        server.Answer = query => "poll " + Interlocked.Increment(ref polls);
+        for (int i = 1; i <= 2; i++)
+        {
+            Lua("plain = nil SC_API.SendRequest(base .. 'poll', {}, function(req, resp) plain = resp end)");
+            Assert.True(TestHost.WaitFor(() => API.env["plain"] != null));
+            Assert.Equal("poll " + i, ((HTTPResponse)API.env["plain"]).DataAsText);
+        }
     }
 
     [Fact]

@@ -29,13 +29,12 @@ namespace RuntimeAtlas
 			public Sprite sprite;
 			public int viewnum;
 			public string md5str;
-			public string url;
+			public ListView<string> urls = new ListView<string>();
 			public SpriteMeta(AtlasMeta atlas,Rect rect,string scene,string url = null)
 			{
 				this.atlas = atlas;
 				this.rect = rect;
 				this.scene = scene;
-				this.url = url;
 				this.sprite = Sprite.Create (atlas.atlas, rect, AtlasManager.pi);
 				
 			}
@@ -150,6 +149,7 @@ namespace RuntimeAtlas
 			if (url != null && !meta.atlas.urlSort.ContainsKey(url))
 			{
 				meta.atlas.urlSort.Add(url,meta);
+				meta.urls.Add(url);
 			}
 			meta.viewnum++;
 			return meta.sprite;
@@ -233,8 +233,8 @@ namespace RuntimeAtlas
 					// When views reach zero, the region goes back to the packer for reuse.
 					meta.atlas.packer.freeRectangles.Add(meta.rect);
 					meta.atlas.sprites.Remove(meta);
-					if (meta.url != null)
-						meta.atlas.urlSort.Remove(meta.url);
+					for (int i=0; i<meta.urls.Count; i++)
+						meta.atlas.urlSort.Remove(meta.urls[i]);
 					allsprites.Remove(meta);
 					spriteToMeta.Remove(sprite);
 					

@@ -1,6 +1,6 @@
 // Stand-in for BestHTTP: HTTP requests done for real on HttpClient, with form fields, binary parts, a Range
-// header, streamed fragments, progress and a response cache; every callback runs on the main thread, from the
-// engine's frame loop (Engine.Post).
+// header, streamed fragments, progress and a cache of fresh GET answers; every callback runs on the main
+// thread, from the engine's frame loop (Engine.Post).
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -114,6 +114,7 @@ namespace BestHTTP
             }
             else
             {
+                Engine.BeginWork();
                 Task.Run(Run);
             }
             return this;
@@ -182,7 +183,7 @@ namespace BestHTTP
                         resp.Data = await r.Content.ReadAsByteArrayAsync(cts.Token);
                         long len = resp.Data.Length;
                         if (OnProgress != null) Engine.Post(() => OnProgress(this, len, len));
-                        if (resp.IsSuccess && !DisableCache && method == HTTPMethods.Get) HTTPCacheService.Store(Uri, resp.Data);
+                        if (resp.IsSuccess && !DisableCache && method == HTTPMethods.Get) HTTPCacheService.Store(Uri, resp.Data, r);
                     }
                 }
                 Finish(HTTPRequestStates.Finished, resp, null);
@@ -194,6 +195,10 @@ namespace BestHTTP
             catch (Exception e)
             {
                 Finish(HTTPRequestStates.Error, null, e);
+            }
+            finally
+            {
+                Engine.EndWork();
             }
         }
 
@@ -258,19 +263,30 @@ namespace BestHTTP.Forms
 
 namespace BestHTTP.Caching
 {
-    // Successful GET responses kept in memory by absolute URI, served again while the request allows the cache.
+    // Successful GET responses kept in memory by absolute URI when they give a freshness lifetime (max-age, or
+    // Expires) and allow storing; served again without a request while fresh and while the request allows the cache.
     public static class HTTPCacheService
     {
-        static readonly Dictionary<string, byte[]> entities = new Dictionary<string, byte[]>();
+        static readonly Dictionary<string, KeyValuePair<byte[], DateTime>> entities = new Dictionary<string, KeyValuePair<byte[], DateTime>>();
 
         internal static bool TryLoad(Uri uri, out byte[] data)
         {
-            lock (entities) return entities.TryGetValue(uri.AbsoluteUri, out data);
+            KeyValuePair<byte[], DateTime> e;
+            lock (entities)
+            {
+                data = entities.TryGetValue(uri.AbsoluteUri, out e) && DateTime.UtcNow < e.Value ? e.Key : null;
+                return data != null;
+            }
         }
 
-        internal static void Store(Uri uri, byte[] data)
+        internal static void Store(Uri uri, byte[] data, HttpResponseMessage r)
         {
-            lock (entities) entities[uri.AbsoluteUri] = data;
+            CacheControlHeaderValue cc = r.Headers.CacheControl;
+            TimeSpan? life = null;
+            if (cc != null && cc.MaxAge != null) life = cc.MaxAge;
+            else if (r.Content.Headers.Expires != null) life = r.Content.Headers.Expires.Value - (r.Headers.Date ?? DateTimeOffset.UtcNow);
+            if (life == null || (cc != null && (cc.NoStore || cc.NoCache))) return;
+            lock (entities) entities[uri.AbsoluteUri] = new KeyValuePair<byte[], DateTime>(data, DateTime.UtcNow + life.Value);
         }
 
         public static void DeleteEntity(Uri uri, bool removeFromLibrary = true)

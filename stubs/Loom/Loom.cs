@@ -1,5 +1,5 @@
-// Stand-in for Loom (the thread helper): RunAsync runs the work on the thread pool; an exception it throws is
-// logged, never thrown across the pool.
+// Stand-in for Loom (the thread helper): RunAsync runs the work on the thread pool, in flight for the engine
+// until it ends; an exception it throws is logged, never thrown across the pool.
 using System;
 using System.Threading;
 using UnityEngine;
@@ -8,6 +8,7 @@ public class Loom
 {
     public static void RunAsync(Action a)
     {
+        Engine.BeginWork();
         ThreadPool.QueueUserWorkItem(_ =>
         {
             try
@@ -17,6 +18,10 @@ public class Loom
             catch (Exception e)
             {
                 Debug.LogError(e.ToString());
+            }
+            finally
+            {
+                Engine.EndWork();
             }
         });
     }

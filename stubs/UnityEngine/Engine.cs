@@ -1,11 +1,13 @@
 // Stand-in for Unity's engine (player loop): Engine is the host's frame loop (not part of Unity's API),
 // Time is driven by it. One Engine.Frame(dt): Time advances, Start for new behaviours, Update,
 // coroutines step, the Tick event (the tween stand-ins), actions posted with Post (HTTP callbacks),
-// canvas rebuilds, then the objects Destroy was called on are destroyed.
+// canvas rebuilds, then the objects Destroy was called on are destroyed. Busy tells the host that work is
+// pending.
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Threading;
 
 namespace UnityEngine
 {
@@ -15,6 +17,7 @@ namespace UnityEngine
         static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
         static readonly List<Object> s_Destroys = new List<Object>();
         static readonly ConcurrentQueue<Action> s_Posted = new ConcurrentQueue<Action>();
+        static int s_InFlight;
 
         public static event Action Tick;
 
@@ -54,6 +57,17 @@ namespace UnityEngine
 
         // Thread-safe: the action runs on the main thread during the next Frame.
         public static void Post(Action a) { s_Posted.Enqueue(a); }
+
+        // Work off the main thread (an HTTP request, a Loom job) counts as in flight from BeginWork until its
+        // EndWork, which comes after it has posted its callbacks.
+        internal static void BeginWork() { Interlocked.Increment(ref s_InFlight); }
+        internal static void EndWork() { Interlocked.Decrement(ref s_InFlight); }
+
+        // True while a coroutine is running, work is in flight or a posted action has not run yet.
+        public static bool Busy
+        {
+            get { return s_Coroutines.Count > 0 || Volatile.Read(ref s_InFlight) > 0 || !s_Posted.IsEmpty; }
+        }
 
         // Destroys every scene object, drops pending coroutines, destroys and posted actions, and sets
         // Time back to 0. Tick handlers stay.

@@ -251,7 +251,8 @@ namespace UnityEngine.UI
         bool IsDestroyed();
     }
 
-    // Keeps the elements queued for rebuild; at the end of each Engine.Frame the layout queue is rebuilt
+    // Keeps the elements queued for rebuild; at the end of each Engine.Frame null and destroyed elements leave
+    // the queues, then the layout queue is rebuilt
     // (Prelayout, Layout, PostLayout, then LayoutComplete), then the graphic queue (PreRender, LatePreRender,
     // then GraphicUpdateComplete), and the rebuilt elements leave their queue.
     public class CanvasUpdateRegistry
@@ -303,10 +304,10 @@ namespace UnityEngine.UI
 
         static void Rebuild(List<ICanvasElement> queue, CanvasUpdate first, CanvasUpdate last, bool layout)
         {
+            queue.RemoveAll(e => e == null || e.IsDestroyed());
             ICanvasElement[] items = queue.ToArray();
             for (CanvasUpdate u = first; u <= last; u++)
-                foreach (ICanvasElement e in items)
-                    if (!e.IsDestroyed()) Run(() => e.Rebuild(u));
+                foreach (ICanvasElement e in items) Run(() => e.Rebuild(u));
             foreach (ICanvasElement e in items)
             {
                 if (layout) Run(e.LayoutComplete); else Run(e.GraphicUpdateComplete);

@@ -31,3 +31,8 @@ classify:Destroy()
 local cards = {}
 for i, card in ipairs(hand.Rcardlist) do cards[i] = card.Sname end
 print("PokerUtil.classifyPokers: " .. tostring(hand.Rtype) .. " " .. table.concat(cards, " "))
+
+-- A callback from work off the main thread comes in a later frame; the host runs frames until it has.
+SC_API.CheckFileMD5(debug.getinfo(1, "S").source:sub(2), "0", function(same)
+    print("SC_API.CheckFileMD5(game.lua, '0') called back with: " .. tostring(same))
+end)
