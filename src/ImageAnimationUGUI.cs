@@ -112,6 +112,11 @@ public class ImageAnimationUGUI : MonoBehaviour
                     m_Image = image;
                 }
             }
+            // With no sprites yet, setBundleName starts the frames later.
+            if (m_sprites.Length == 0)
+            {
+                return;
+            }
             // Example: 8 sprites with totalPlayCount 20 gives 20 / 8 + 1 = 3 passes. With at least
             // 20 sprites, repeatPlay stays 1.
             if (m_sprites.Length < totalPlayCount)
@@ -185,9 +190,9 @@ public class ImageAnimationUGUI : MonoBehaviour
                     StopAnimaltion();
                     FrameDelayCall.AddTime(() =>
                     {
-                        // Unity's null check also covers an object destroyed during the
-                        // delayDestroy wait.
-                        if (gameObject != null)
+                        // Unity's null check on the component covers an object destroyed
+                        // during the delayDestroy wait.
+                        if (this != null)
                         {
                             UnityEngine.MonoBehaviour.Destroy(gameObject);
                         }

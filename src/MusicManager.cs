@@ -178,8 +178,8 @@ public class MusicManager : MonoBehaviour
 					if(mainCamera != null)
 					{
 						mListener = mainCamera.gameObject.AddComponent<AudioListener>();
+						mListener.enabled = true;
 					}
-					mListener.enabled = true;
 				} 
 				else 
 				{
@@ -276,9 +276,9 @@ public class MusicManager : MonoBehaviour
     /// <param name="timeoutCB">超时的回调</param>
     public void StartRecordSound(string deviceName, bool isLoop, int lengthSec, int frequency, float timeout, System.Action<string> timeoutCB)
     {
-        // The clip buffer is ceil(timeout) seconds long, so a 2.5 s timeout records into a 3 s
-        // clip.
-        recordClip = Microphone.Start(deviceName, isLoop, (int)Mathf.Ceil(timeout), frequency);
+        // The clip buffer is lengthSec seconds long; the short form passes ceil(timeout), so a
+        // 2.5 s timeout records into a 3 s clip.
+        recordClip = Microphone.Start(deviceName, isLoop, lengthSec, frequency);
         if (timeout > 0)
         {
             // On timeout the recording is ended and its encoded text is handed to the callback.

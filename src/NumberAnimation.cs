@@ -6,10 +6,9 @@ using LuaInterface;
 public class NumberAnimation : MonoBehaviour
 {
     /// <summary>
-    /// Shared by every instance and loaded only once, so the first LoopNumbers call's bLoop picks
-    /// the sprite folder for all later instances.
+    /// Loaded once per instance, from the folder its first LoopNumbers call's bLoop picks.
     /// </summary>
-    private static Sprite[] m_oNumList = new Sprite[10];
+    private Sprite[] m_oNumList = new Sprite[10];
     ArrayList m_oImgList = new ArrayList();
     int m_iTotalNum;
     int m_iNowNum;
@@ -101,6 +100,11 @@ public class NumberAnimation : MonoBehaviour
     public void LoopNumbers(int iNum, bool bLoop = true)
     {
         m_bLoop = bLoop;
+        // A new value replaces the digits of the last one and counts up from zero.
+        foreach (Image old in m_oImgList)
+            Destroy(old.gameObject);
+        m_oImgList.Clear();
+        m_iNowNum = 0;
         //通知到最终数值
         int iCount = iNum.ToString().Length;
         m_iTotalNum = iNum;

@@ -257,6 +257,9 @@ public class SC_API : API
             }
             catch (System.Exception)
             {
+                // A file that cannot be read does not match.
+                isEqual = false;
+                isComplete = true;
                 throw;
             }
 
@@ -291,6 +294,7 @@ public class SC_API : API
     private static IEnumerator checkFilesMD5(LuaTable list, string moduleKey, string md5Key, System.Action<string> callback)
     {
         bool isComplete = false;
+        bool isFailed = false;
         Hashtable changeMd5Data = new Hashtable();
         Hashtable newList = new Hashtable();
         foreach (LuaTable.TablePair item in list)
@@ -351,6 +355,7 @@ public class SC_API : API
             }
             catch (System.Exception)
             {
+                isFailed = true;
                 throw;
             }
 
@@ -360,7 +365,7 @@ public class SC_API : API
         while (true)
         {
 
-            if (isComplete)
+            if (isComplete || isFailed)
             {
                 Hashtable tempHashTable = null;
                 if (tempHashTable == null)
@@ -382,7 +387,8 @@ public class SC_API : API
                 }
                 if (callback != null)
                 {
-                    callback(needRefresh);
+                    // A check that failed part way calls back with no list.
+                    callback(isFailed ? null : needRefresh);
                 }
 
                 Debug.LogError("检查md5完成---------------------needRefresh---------" + needRefresh);
@@ -636,12 +642,15 @@ public class SC_API : API
         long fileLen = new System.IO.FileInfo(file).Length;
         long pos = 0;
         bool isComplete = false;
+        bool isFailed = false;
 
         Loom.RunAsync(() =>
         {
+            ZipInputStream s = null;
+            FileStream streamWriter = null;
             try
             {
-                ZipInputStream s = new ZipInputStream(File.OpenRead(file));
+                s = new ZipInputStream(File.OpenRead(file));
                 ZipEntry theEntry;
                 while ((theEntry = s.GetNextEntry()) != null)
                 {
@@ -660,7 +669,7 @@ public class SC_API : API
                     Debug.Log(fileName);
                     if (fileName != String.Empty)
                     {
-                        FileStream streamWriter = File.Create(dir + theEntry.Name);
+                        streamWriter = File.Create(dir + theEntry.Name);
 
                         byte[] data = new byte[2048];
                         while (true)
@@ -688,6 +697,11 @@ public class SC_API : API
             }
             catch (System.Exception)
             {
+                if (streamWriter != null)
+                    streamWriter.Close();
+                if (s != null)
+                    s.Close();
+                isFailed = true;
                 throw;
             }
 
@@ -700,11 +714,12 @@ public class SC_API : API
                 Progress(file, pos, fileLen);
             }
 
-            if (isComplete)
+            if (isComplete || isFailed)
             {
                 if (callback != null)
                 {
-                    callback(file);
+                    // A failed unpack calls back with no file.
+                    callback(isFailed ? null : file);
                 }
                 break;
             }
@@ -736,11 +751,14 @@ public class SC_API : API
         long fileLen = new System.IO.FileInfo(file).Length;
         long pos = 0;
         bool isComplete = false;
+        bool isFailed = false;
         Loom.RunAsync(() =>
         {
+            ZipInputStream s = null;
+            FileStream streamWriter = null;
             try
             {
-                ZipInputStream s = new ZipInputStream(File.OpenRead(file));
+                s = new ZipInputStream(File.OpenRead(file));
                 ZipEntry theEntry;
 
                 string assetPath = SC_LuaDefine.getAssetSubPath;
@@ -779,7 +797,7 @@ public class SC_API : API
                             File.Delete(dir + fName);
                         }
 
-                        FileStream streamWriter = File.Create(dir + fName);
+                        streamWriter = File.Create(dir + fName);
                         int size = 2048;
                         byte[] data = new byte[size];
 
@@ -805,6 +823,11 @@ public class SC_API : API
             }
             catch (System.Exception)
             {
+                if (streamWriter != null)
+                    streamWriter.Close();
+                if (s != null)
+                    s.Close();
+                isFailed = true;
                 throw;
             }
 
@@ -812,11 +835,13 @@ public class SC_API : API
 
         while (true)
         {
-            Progress(file, pos, fileLen);
+            if (Progress != null)
+                Progress(file, pos, fileLen);
 
-            if (isComplete)
+            if (isComplete || isFailed)
             {
-                callback(file);
+                if (callback != null)
+                    callback(isFailed ? null : file);
                 break;
             }
             else

@@ -10,6 +10,7 @@ public class SC_Banners {
     static SC_Banners m_pInstance;
     private GameObject m_pBanner;
     private AssetBundle m_pBundle;
+    private Font m_pFont;
 
     private int cout;
     private int m_iType;
@@ -59,7 +60,10 @@ public class SC_Banners {
         txtObj.transform.localScale = Vector3.one;
         Text text = txtObj.AddComponent<Text>();
         text.color = color;
-        text.font = Font.CreateDynamicFontFromOSFont("Arial", 40);
+        if (!m_pFont) {
+            m_pFont = Font.CreateDynamicFontFromOSFont("Arial", 40);
+        }
+        text.font = m_pFont;
         text.alignment = TextAnchor.MiddleCenter;
         text.resizeTextMaxSize = 35;
         text.resizeTextForBestFit = true;

@@ -89,9 +89,13 @@ public class AtlasTests
         AtlasManager.Remove(back);
         AtlasManager.Remove(back);
 
+        Texture2D atlas = b.texture;
         AtlasManager.Remove(b);
         AtlasManager.Remove(c);
         Assert.Null(AtlasManager.Get(scene));
+        // Issue 19 #24: the last Remove destroys the atlas texture and its sprites.
+        Engine.Frame();
+        Assert.True(atlas == null && b == null && c == null);
     }
 
     [Fact]

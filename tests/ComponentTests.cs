@@ -145,10 +145,20 @@ public class ComponentTests
         Assert.True(Engine.RunUntil(() => t.localScale.x <= 1.0001f, 70));
         Assert.True(Engine.RunUntil(() => t.localScale.x >= 1.1999f, 70));
 
+        // Issue 19 #16: a second value replaced none of the old digits and, being under the old
+        // count, never showed.
+        anim.LoopNumbers(7);
+        Engine.Frame();
+        Assert.Equal(1, t.childCount);
+        Assert.Equal(("7", true), (t.GetChild(0).GetComponent<Image>().sprite.name, t.GetChild(0).GetComponent<Image>().enabled));
+
+        // Issue 19 #6: without looping the digits come from hall/, whatever another instance loaded.
+        for (int i = 0; i < 10; i++)
+            Pngs(Res("hall"), 24, 30, "" + i);
         GameObject once = new GameObject("once");
         once.AddComponent<NumberAnimation>().LoopNumbers(42, false);
         Image tens = once.transform.GetChild(1).GetComponent<Image>();
-        Assert.Equal(("4", "2", true), (tens.sprite.name, once.transform.GetChild(0).GetComponent<Image>().sprite.name, tens.enabled));
+        Assert.Equal(("4", "2", true, 24f), (tens.sprite.name, once.transform.GetChild(0).GetComponent<Image>().sprite.name, tens.enabled, tens.rectTransform.sizeDelta.x));
         Engine.RunFrames(30);
         Assert.Equal(Vector3.one, once.transform.localScale);
     }
@@ -298,6 +308,25 @@ public class ComponentTests
         Engine.RunFrames(3, 0.05f);
         Assert.True(go != null);
         Assert.True(Engine.RunUntil(() => go == null, 3, 0.05f));
+
+        // Issue 19 #14: started before a bundle is named, it divided by its zero frames.
+        StringWriter err = new StringWriter();
+        TextWriter stderr = System.Console.Error;
+        System.Console.SetError(err);
+        GameObject late = new GameObject("late");
+        try
+        {
+            late.AddComponent<ImageAnimationUGUI>();
+            Engine.Frame(0.05f);
+        }
+        finally
+        {
+            System.Console.SetError(stderr);
+        }
+        Assert.DoesNotContain("DivideByZero", err.ToString());
+        late.GetComponent<ImageAnimationUGUI>().setBundleName("frames");
+        Engine.Frame(0.05f);
+        Assert.Equal("f1", late.GetComponent<Image>().sprite.name);
     }
 
     // Issue 10 #9: the RawImage mode counted m_sprites (empty), so it never advanced.

@@ -7,10 +7,9 @@ public class DateConverterTests
     // 1500000000 s = 17361 days + 9600 s after the epoch: 2017-07-14 02:40:00 UTC.
     static readonly DateTime Utc = new DateTime(2017, 7, 14, 2, 40, 0);
 
-    // DateUtil reads every time against the local offset of the epoch.
     static DateTime Local
     {
-        get { return Utc + (DateUtil.getTime("0") - new DateTime(1970, 1, 1)); }
+        get { return Utc.ToLocalTime(); }
     }
 
     [Fact]
@@ -26,19 +25,30 @@ public class DateConverterTests
         Assert.Equal(expected, DateUtil.getMyDate("yyyy-MM-dd HH:mm", t));
     }
 
-    // Issue 10 #11: getTime1 put two spaces between date and time.
+    // Issue 10 #11: getTime1 put two spaces between date and time. Issue 18 #3: a day/month/year
+    // culture swapped day and month. Issue 18 #12: a date in daylight saving time took the epoch's
+    // offset, an hour off.
     [Fact]
-    public void GetTime1PutsOneSpaceBetweenDateAndTime()
+    public void GetTime1AndDatesInSummerTimeInAnyCulture()
     {
         CultureInfo old = CultureInfo.CurrentCulture;
-        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+        string tz = Environment.GetEnvironmentVariable("TZ");
+        CultureInfo.CurrentCulture = new CultureInfo("en-GB");
+        Environment.SetEnvironmentVariable("TZ", "America/New_York");
+        TimeZoneInfo.ClearCachedData();
         try
         {
-            Assert.Equal(Local.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture), DateUtil.getTime1("1500000000"));
+            DateTime t = DateUtil.getTime("1500000000");
+            Assert.Equal(new DateTime(2017, 7, 13, 22, 40, 0), t);
+            Assert.Equal("1500000000", DateUtil.getTimeStamp(t));
+            Assert.Equal((t, 1500000000.0), (DateUtil.ConvertIntDateTime(1500000000), DateUtil.ConvertDateTimeInt(t)));
+            Assert.Equal("2017-07-13 22:40:00", DateUtil.getTime1("1500000000"));
         }
         finally
         {
             CultureInfo.CurrentCulture = old;
+            Environment.SetEnvironmentVariable("TZ", tz);
+            TimeZoneInfo.ClearCachedData();
         }
     }
 

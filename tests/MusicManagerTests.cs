@@ -162,5 +162,10 @@ public class MusicManagerTests : IDisposable
         Assert.Equal(2 * 4410, early.Length);
         Engine.RunFrames(120);
         Assert.Equal(0, calls);
+
+        // Issue 18 #15: with no timeout the clip is lengthSec long, not empty.
+        mm.StartRecordSound(null, false, 2, 44100, 0, null);
+        Engine.RunFrames(6);
+        Assert.Equal(2 * 4410, Convert.FromBase64String(mm.EndRecordSound(null)).Length);
     }
 }

@@ -192,8 +192,9 @@ public class SCApiFilesTests
             SC_API.CheckFileMD5(D .. 'b.lua', MA, function(eq) R.differs = eq end)
             SC_API.CheckFilesMD5({ ['a.lua'] = { md5 = MA }, ['/b.lua'] = { md5 = 'x' }, ['s.lua'] = { md5 = 'x' },
                 ['missing.lua'] = { md5 = 'x' }, ['asset/other/o.ab'] = { md5 = 'x' } }, 'm', 'md5', function(s) R.changed = s end)
-            SC_API.CheckFilesMD5({ ['a.lua'] = { md5 = MA } }, 'm', 'md5', function(s) R.none = s end)");
-        Assert.True(TestHost.WaitFor(() => Lua("return R.same ~= nil and R.differs ~= nil and R.changed ~= nil and R.none ~= nil")[0].Equals(true)));
+            SC_API.CheckFilesMD5({ ['a.lua'] = { md5 = MA } }, 'm', 'md5', function(s) R.none = s end)
+            SC_API.CheckFilesMD5({ ['a.lua'] = { size = 5 } }, 'm', 'md5', function(s) R.failed = s == nil end)");
+        Assert.True(TestHost.WaitFor(() => Lua("return R.same ~= nil and R.differs ~= nil and R.changed ~= nil and R.none ~= nil and R.failed == true")[0].Equals(true)));
         object[] r = Lua("return R.same, R.differs, R.changed, R.none");
         Assert.Equal(true, r[0]);
         Assert.Equal(false, r[1]);
@@ -217,6 +218,12 @@ public class SCApiFilesTests
         Assert.Equal("text of a.txt", File.ReadAllText(data + "out/a.txt"));
         Assert.Equal("text of sub/b.txt", File.ReadAllText(data + "out/sub/b.txt"));
         Assert.False(File.Exists(data + "evil.txt"));
+
+        // Issue 18 #23: a cut-off archive ends the unpack with no file instead of waiting for ever.
+        File.WriteAllBytes(zip, File.ReadAllBytes(MakeZip("a.txt")).AsSpan(0, 40).ToArray());
+        Lua("DONE = nil; SC_API.UnpackFiles(Z, D .. 'cut/', nil, function(f) DONE = f or false end)");
+        Assert.True(TestHost.WaitFor(() => Lua("return DONE")[0] != null));
+        Assert.Equal(false, Lua("return DONE")[0]);
     }
 
     [Fact]

@@ -42,6 +42,7 @@ namespace RuntimeAtlas
 			{
 				atlas = null;
 				scene = null;
+				Object.Destroy(sprite);
 				sprite = null;
 			}
 		}
@@ -64,6 +65,7 @@ namespace RuntimeAtlas
 			public void Dispose()
 			{
 				packer = null;
+				Object.Destroy(atlas);
 				atlas = null;
 				sprites = null;
 				urlSort = null;
@@ -176,7 +178,10 @@ namespace RuntimeAtlas
 			string md5str = md5Data (data);
 			Texture2D tex = new Texture2D (0, 0, TextureFormat.ARGB32, false,true);
 			tex.LoadImage (data);
-			return Add (tex,md5str, sceneName, url, false);
+			Sprite sprite = Add (tex,md5str, sceneName, url, false);
+			// The pixels are copied into the atlas, so the decoded texture goes.
+			Object.Destroy (tex);
+			return sprite;
 		}
 
 

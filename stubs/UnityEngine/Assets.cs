@@ -264,5 +264,7 @@ namespace UnityEngine
         public bool isDone { get { return m_Done; } }
         public string error { get { return m_Done ? m_Error : null; } }
         public string text { get { return m_Done ? Encoding.UTF8.GetString(m_Bytes) : ""; } }
+        // Nothing native is held: the answer is plain managed memory.
+        public void Dispose() { }
     }
 }

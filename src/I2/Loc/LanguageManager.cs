@@ -228,6 +228,7 @@ LocalizationManager.LocalizeAll(false);
             {
 				Debug.Log("Language Source was up-to-date with Google Spreadsheet");
 			}			
+			www.Dispose();
 		}
     }
 
