@@ -56,7 +56,7 @@ using UnityEngine.UI;
 				for (int i = 0; i < count; i++)
 				{
 					UIVertex uiVertex = vertexList[i];
-					uiVertex.color = Color32.Lerp(bottomColor, topColor, (uiVertex.position.y - bottomY) / uiElementHeight);
+					uiVertex.color = Color32.Lerp(bottomColor, topColor, uiElementHeight > 0 ? (uiVertex.position.y - bottomY) / uiElementHeight : 0);
 					vertexList[i] = uiVertex;
 				}
 			}

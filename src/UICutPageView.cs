@@ -409,6 +409,10 @@ public class UICutPageView : MonoBehaviour
         {
             tween.OnComplete(() => { _onMoveComplete(); });
         }
+        else
+        {
+            _onMoveComplete();
+        }
     }
 
     private void _onMoveComplete()
@@ -673,6 +677,11 @@ public class UICutPageView : MonoBehaviour
             }
 
             items.Add(child);
+        }
+
+        if (itemsPos.Count == 0)
+        {
+            return;
         }
 
         var leftIndex = middleIndex; //左边

@@ -279,6 +279,13 @@ public class CarouselTests
         Engine.RunFrames(30);
         Assert.Equal(2, done.Count);
         Assert.Equal(0f, it[2].localPosition.x, 2);
+
+        // Issue 19 #21: a lone item needs no tween back, and its button stayed off.
+        List<Transform> one = new List<Transform>();
+        MakePages(1, null, one);
+        Swipe(600, 400, Icon(one[0]));
+        Engine.RunFrames(30);
+        Assert.True(one[0].GetComponent<Button>().enabled);
     }
 
     [Fact]
