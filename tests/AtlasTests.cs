@@ -48,7 +48,7 @@ public class AtlasTests
         }
         Assert.Equal(new Vector2(17, 41), new Vector2(sprites[1].rect.width, sprites[1].rect.height));
 
-        // Issue 10 #6: the same pixels again with no url share the region instead of throwing.
+        // The same pixels again with no url share the region instead of throwing.
         Assert.Same(sprites[1], AtlasManager.Add(Solid(17, 41, colors[1]), scene));
         Assert.Equal(3, AtlasManager.Get(scene)[0].sprites.Count);
     }
@@ -60,7 +60,7 @@ public class AtlasTests
         string url = "http://127.0.0.1/a.png";
         byte[] png = TestPng.Encode(6, 4, (x, y) => new Color32(10, 20, (byte)(x * 40), 255));
         Sprite a = AtlasManager.Add(png, scene, url);
-        // Issue 10 #6: the url is found right after Add.
+        // The url is found right after Add.
         Assert.Same(a, AtlasManager.GetByUrl(scene, url));
         Assert.Null(AtlasManager.GetByUrl(scene, "http://127.0.0.1/other.png"));
         Assert.Null(AtlasManager.GetByUrl("no_scene", url));
@@ -76,7 +76,7 @@ public class AtlasTests
         Assert.Equal(a.rect, c.rect);
         Assert.False(Overlap(b.rect, c.rect));
 
-        // The freed sprite's urls go with it (issue 14 #3: the same image under a second url too), so the
+        // The freed sprite's urls go with it (the same image under a second url too), so the
         // image added again under either url is found.
         string copy = "http://127.0.0.1/copy.png";
         Sprite again = AtlasManager.Add(png, scene, url);
@@ -93,7 +93,7 @@ public class AtlasTests
         AtlasManager.Remove(b);
         AtlasManager.Remove(c);
         Assert.Null(AtlasManager.Get(scene));
-        // Issue 19 #24: the last Remove destroys the atlas texture and its sprites.
+        // The last Remove destroys the atlas texture and its sprites.
         Engine.Frame();
         Assert.True(atlas == null && b == null && c == null);
     }

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 12: ScrollTools and UICutPageView built as a scene holds them and driven by fed EasyTouch touches.
+// ScrollTools and UICutPageView built as a scene holds them and driven by fed EasyTouch touches.
 public class CarouselTests
 {
     // Slot poses of the ScrollTools scene: 0 front, 1 and 3 sides, 2 back.
@@ -166,7 +166,7 @@ public class CarouselTests
         Assert.Equal(Color.white, Pic(g["game103"]));
     }
 
-    // Issue 10 #7: with the handler spelled OnDestory, a removed carousel still reacted to swipes.
+    // With the handler spelled OnDestory, a removed carousel still reacted to swipes.
     [Fact]
     public void ScrollToolsDestroyedStopsListeningToSwipes()
     {
@@ -280,7 +280,7 @@ public class CarouselTests
         Assert.Equal(2, done.Count);
         Assert.Equal(0f, it[2].localPosition.x, 2);
 
-        // Issue 19 #21: a lone item needs no tween back, and its button stayed off.
+        // A lone item needs no tween back, and its button stayed off.
         List<Transform> one = new List<Transform>();
         MakePages(1, null, one);
         Swipe(600, 400, Icon(one[0]));

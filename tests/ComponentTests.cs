@@ -84,7 +84,7 @@ public class ComponentTests
         }
     }
 
-    // Issue 10 #8: a reused glyph kept its old place. Digits are 20 wide, the comma 10; each advances width - 4.
+    // A reused glyph kept its old place. Digits are 20 wide, the comma 10; each advances width - 4.
     [Fact]
     public void ScNumberPlacesReusedGlyphsAtTheirOffsets()
     {
@@ -145,14 +145,14 @@ public class ComponentTests
         Assert.True(Engine.RunUntil(() => t.localScale.x <= 1.0001f, 70));
         Assert.True(Engine.RunUntil(() => t.localScale.x >= 1.1999f, 70));
 
-        // Issue 19 #16: a second value replaced none of the old digits and, being under the old
+        // A second value replaced none of the old digits and, being under the old
         // count, never showed.
         anim.LoopNumbers(7);
         Engine.Frame();
         Assert.Equal(1, t.childCount);
         Assert.Equal(("7", true), (t.GetChild(0).GetComponent<Image>().sprite.name, t.GetChild(0).GetComponent<Image>().enabled));
 
-        // Issue 19 #6: without looping the digits come from hall/, whatever another instance loaded.
+        // Without looping the digits come from hall/, whatever another instance loaded.
         for (int i = 0; i < 10; i++)
             Pngs(Res("hall"), 24, 30, "" + i);
         GameObject once = new GameObject("once");
@@ -309,7 +309,7 @@ public class ComponentTests
         Assert.True(go != null);
         Assert.True(Engine.RunUntil(() => go == null, 3, 0.05f));
 
-        // Issue 19 #14: started before a bundle is named, it divided by its zero frames.
+        // Started before a bundle is named, it divided by its zero frames.
         StringWriter err = new StringWriter();
         TextWriter stderr = System.Console.Error;
         System.Console.SetError(err);
@@ -329,7 +329,7 @@ public class ComponentTests
         Assert.Equal("f1", late.GetComponent<Image>().sprite.name);
     }
 
-    // Issue 10 #9: the RawImage mode counted m_sprites (empty), so it never advanced.
+    // The RawImage mode counted m_sprites (empty), so it never advanced.
     [Fact]
     public void ImageAnimationRawImageModeCountsTextures()
     {

@@ -25,8 +25,8 @@ public class DateConverterTests
         Assert.Equal(expected, DateUtil.getMyDate("yyyy-MM-dd HH:mm", t));
     }
 
-    // Issue 10 #11: getTime1 put two spaces between date and time. Issue 18 #3: a day/month/year
-    // culture swapped day and month. Issue 18 #12: a date in daylight saving time took the epoch's
+    // getTime1 put two spaces between date and time. A day/month/year
+    // culture swapped day and month. A date in daylight saving time took the epoch's
     // offset, an hour off.
     [Fact]
     public void GetTime1AndDatesInSummerTimeInAnyCulture()

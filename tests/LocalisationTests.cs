@@ -11,7 +11,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Localisation (issue 7): LanguageManager over I2 sources the test adds as a scene would, the Google
+// Localisation: LanguageManager over I2 sources the test adds as a scene would, the Google
 // refresh against a local web service, RefreshLocalLan's read path (it stops at the native decoder),
 // SimpleLocal and LangImage with its Lua file.
 public class LocalisationTests : IDisposable
@@ -115,7 +115,7 @@ public class LocalisationTests : IDisposable
     {
         string data = Util.GetDataPath(), streaming = Application.streamingAssetsPath;
         AddSource(Csv);
-        // Nothing anywhere: the default name is looked for in StreamingAssets (issue 10 #10: not the folder itself).
+        // Nothing anywhere: the default name is looked for in StreamingAssets (not the folder itself).
         FileNotFoundException missing = Assert.Throws<FileNotFoundException>(() => LanguageManager.RefreshLocalLan());
         Assert.Equal(Path.GetFullPath(streaming + "/Localization.txt"), Path.GetFullPath(missing.FileName));
         // Only in StreamingAssets: read, then the bytes reach API.EncryptAll and the missing native sc_core.
@@ -125,7 +125,7 @@ public class LocalisationTests : IDisposable
         Directory.CreateDirectory(data + "lang");
         File.WriteAllText(data + "lang/other.txt", Csv);
         Assert.ThrowsAny<TypeLoadException>(() => LanguageManager.RefreshLocalLan("lang/other.txt"));
-        // A rooted name is read as given (issue 10 #10: it used to leave the path null).
+        // A rooted name is read as given (it used to leave the path null).
         string rooted = Path.Combine(Path.GetDirectoryName(data.TrimEnd('/')), "elsewhere.txt");
         File.WriteAllText(rooted, Csv);
         Assert.ThrowsAny<TypeLoadException>(() => LanguageManager.RefreshLocalLan(rooted));

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Audio (issue 8): MusicManager on the engine stand-in's audio and microphone, with the project's
+// Audio: MusicManager on the engine stand-in's audio and microphone, with the project's
 // API events and timers.
 public class MusicManagerTests : IDisposable
 {
@@ -163,7 +163,7 @@ public class MusicManagerTests : IDisposable
         Engine.RunFrames(120);
         Assert.Equal(0, calls);
 
-        // Issue 18 #15: with no timeout the clip is lengthSec long, not empty.
+        // With no timeout the clip is lengthSec long, not empty.
         mm.StartRecordSound(null, false, 2, 44100, 0, null);
         Engine.RunFrames(6);
         Assert.Equal(2 * 4410, Convert.FromBase64String(mm.EndRecordSound(null)).Length);

@@ -79,7 +79,7 @@ public class PacketTests
         Assert.Equal(("acbd", "t9", 5000000000L), (room.sorttableid, room.tableid, room.maxBuyIn));
     }
 
-    // Issue 10 #2: unset tableid/sorttableid/smallBlind threw InvalidCastException.
+    // Unset tableid/sorttableid/smallBlind threw InvalidCastException.
     [Fact]
     public void RoomInfoGivesDefaultsOfThePropertyType()
     {

@@ -51,7 +51,7 @@ public class PokerTests
         Assert.Equal("gt_" + best.Replace(" ", " gt_"), Codes(info.Rcardlist));
     }
 
-    // Issue 10 #1: two sets of three gave both full houses (ten cards).
+    // Two sets of three gave both full houses (ten cards).
     [Fact]
     public void FullHouseStopsAtTheFirstOne()
     {

@@ -126,7 +126,7 @@ public class SCApiFilesTests
         Assert.Equal("01000001 stays as text", File.ReadAllText(data + "bits.txt"));
     }
 
-    // Issue 10 #3: a file only in StreamingAssets was looked up under streamingAssetsPath + AssetRoot + name.
+    // A file only in StreamingAssets was looked up under streamingAssetsPath + AssetRoot + name.
     [Fact]
     public void CheckFileExistFallsBackToStreamingAssets()
     {
@@ -135,7 +135,7 @@ public class SCApiFilesTests
         Assert.Equal(new object[] { true, true }, Lua("return SC_API.CheckFileExist('only.txt'), SC_API.isFileExist('game')"));
     }
 
-    // Issue 10 #4: the data directory was tested with File.Exists, so nothing was ever deleted.
+    // The data directory was tested with File.Exists, so nothing was ever deleted.
     [Fact]
     public void DeleteSurplusFilesKeepsListedAndStetFiles()
     {
@@ -219,7 +219,7 @@ public class SCApiFilesTests
         Assert.Equal("text of sub/b.txt", File.ReadAllText(data + "out/sub/b.txt"));
         Assert.False(File.Exists(data + "evil.txt"));
 
-        // Issue 18 #23: a cut-off archive ends the unpack with no file instead of waiting for ever.
+        // A cut-off archive ends the unpack with no file instead of waiting for ever.
         File.WriteAllBytes(zip, File.ReadAllBytes(MakeZip("a.txt")).AsSpan(0, 40).ToArray());
         Lua("DONE = nil; SC_API.UnpackFiles(Z, D .. 'cut/', nil, function(f) DONE = f or false end)");
         Assert.True(TestHost.WaitFor(() => Lua("return DONE")[0] != null));

@@ -42,13 +42,13 @@ public class SCApiHttpTests : IDisposable
 
         Assert.Equal("GET", server.Find("/plain").Method);
         Assert.Equal("b c", server.Find("/plain").Query["a"]);
-        // Issue 10 #5: a url with a query gets the fields after '&'.
+        // A url with a query gets the fields after '&'.
         NameValueCollection q = server.Find("/joined").Query;
         Assert.Equal("1", q["x"]);
         Assert.Equal("2", q["a"]);
         Assert.Equal("got /plain", ((HTTPResponse)API.env["plain"]).DataAsText);
 
-        // Issue 14 #1: an answer the server says not to store is asked for again.
+        // An answer the server says not to store is asked for again.
         int polls = 0;
         server.Answer = query => "poll " + Interlocked.Increment(ref polls);
         for (int i = 1; i <= 2; i++)
