@@ -68,10 +68,10 @@ public class SC_API : API
     public static void SetProtoBytes(string protoName, ByteArray bytes)
     {
         string filePath = Application.dataPath + "/Data/" + protoName;
-        string MospersProsePath = Util.GetDataPath() + "/" + protoName;
+        string persistentPath = Util.GetDataPath() + "/" + protoName;
 
         File.WriteAllBytes(filePath, bytes.data);
-        File.WriteAllBytes(MospersProsePath, bytes.data);
+        File.WriteAllBytes(persistentPath, bytes.data);
     }
 
     public static bool isFileExist(string filename)
@@ -84,9 +84,7 @@ public class SC_API : API
 
     public static bool CheckFileExist(string filename)
     {
-        bool isExist = false;
-
-        isExist = File.Exists(AssetRoot + filename);
+        bool isExist = File.Exists(AssetRoot + filename);
 
         if (!isExist)
         {
@@ -127,15 +125,15 @@ public class SC_API : API
             }
         }
 
-        System.Collections.Generic.List<string> StepFiles = null;
+        System.Collections.Generic.List<string> stetList = null;
 
         if (stetFiles != null)
         {
-            StepFiles = new System.Collections.Generic.List<string>();
+            stetList = new System.Collections.Generic.List<string>();
 
             foreach (LuaTable.TablePair item in stetFiles)
             {
-                StepFiles.Add((string)item.value);
+                stetList.Add((string)item.value);
             }
         }
 
@@ -155,22 +153,22 @@ public class SC_API : API
         for (int i = 0; i < filelists.Count; i++)
         {
 
-            FileInfo temp = filelists[i];
-            if (temp != null)
+            FileInfo fileInfo = filelists[i];
+            if (fileInfo != null)
             {
 
-                string fullName = temp.FullName;
+                string fullName = fileInfo.FullName;
                 string cPath = fullName.Substring(path.Length);
 
                 if (UpdateList.IndexOf(cPath) == -1)
                 {
-                    if (StepFiles == null)
+                    if (stetList == null)
                     {
-                        File.Delete(temp.FullName);
+                        File.Delete(fileInfo.FullName);
                     }
-                    else if (StepFiles.IndexOf(cPath) == -1)
+                    else if (stetList.IndexOf(cPath) == -1)
                     {
-                        File.Delete(temp.FullName);
+                        File.Delete(fileInfo.FullName);
                     }
                 }
             }
@@ -190,10 +188,10 @@ public class SC_API : API
 
             foreach (LuaTable.TablePair item in data)
             {
-                string files = path + item.key.ToString();
-                if (File.Exists(files))
+                string filePath = path + item.key.ToString();
+                if (File.Exists(filePath))
                 {
-                    File.Delete(files);
+                    File.Delete(filePath);
                 }
             }
         }
@@ -250,8 +248,8 @@ public class SC_API : API
             {
                 if (File.Exists(sourcePath))
                 {
-                    string md5temp = Util.md5file(sourcePath);
-                    isEqual = md5.Equals(md5temp);
+                    string fileMd5 = Util.md5file(sourcePath);
+                    isEqual = md5.Equals(fileMd5);
                 }
                 isComplete = true;
             }
@@ -299,17 +297,17 @@ public class SC_API : API
         Hashtable newList = new Hashtable();
         foreach (LuaTable.TablePair item in list)
         {
-            Hashtable tempHashTable = new Hashtable();
-            LuaTable limpPackerange = item.value as LuaTable;
+            Hashtable fileHt = new Hashtable();
+            LuaTable fileData = item.value as LuaTable;
 
-            foreach (LuaTable.TablePair assetName in limpPackerange)
+            foreach (LuaTable.TablePair field in fileData)
             {
-                tempHashTable[assetName.key] = assetName.value.ToString();
+                fileHt[field.key] = field.value.ToString();
             }
 
-            newList[item.key.ToString()] = tempHashTable;
+            newList[item.key.ToString()] = fileHt;
         }
-        string asstRoot = API.AssetRoot;
+        string assetRoot = API.AssetRoot;
         string streamingAssetsPath = Application.streamingAssetsPath;
 
         Loom.RunAsync(() =>
@@ -319,9 +317,9 @@ public class SC_API : API
                 foreach (DictionaryEntry item in newList)
                 {
                     string key = item.Key.ToString();
-                    Hashtable limpPackerange = item.Value as Hashtable;
+                    Hashtable fileData = item.Value as Hashtable;
 
-                    if (limpPackerange == null)
+                    if (fileData == null)
                     {
                         continue;
                     }
@@ -334,7 +332,7 @@ public class SC_API : API
 
                     if (key.StartsWith("/"))
                         key = key.Substring(1);
-                    string sourcePath = asstRoot + key;
+                    string sourcePath = assetRoot + key;
 
                     if (!File.Exists(sourcePath))
                     {
@@ -342,11 +340,11 @@ public class SC_API : API
                     }
                     if (File.Exists(sourcePath))
                     {
-                        string md5 = limpPackerange[md5Key].ToString();
-                        string md5temp = Util.md5file(sourcePath);
-                        if (!md5.Equals(md5temp))
+                        string md5 = fileData[md5Key].ToString();
+                        string fileMd5 = Util.md5file(sourcePath);
+                        if (!md5.Equals(fileMd5))
                         {
-                            changeMd5Data[key] = limpPackerange;
+                            changeMd5Data[key] = fileData;
 
                         }
                     }
@@ -367,19 +365,15 @@ public class SC_API : API
 
             if (isComplete || isFailed)
             {
-                Hashtable tempHashTable = null;
-                if (tempHashTable == null)
-                {
-                    tempHashTable = new Hashtable();
-                }
+                Hashtable refreshHt = new Hashtable();
 
 
                 foreach (DictionaryEntry de in changeMd5Data)
                 {
-                    tempHashTable[de.Key] = de.Value;
+                    refreshHt[de.Key] = de.Value;
                 }
 
-                string needRefresh = MiniJSON.jsonEncode(tempHashTable);
+                string needRefresh = MiniJSON.jsonEncode(refreshHt);
                 needRefresh = needRefresh.Replace(" ", string.Empty);
                 if (needRefresh == "{}")
                 {
@@ -448,7 +442,7 @@ public class SC_API : API
             }
 
             Hashtable value = null;
-            LuaTable limpPackerange = item.value as LuaTable;
+            LuaTable fileData = item.value as LuaTable;
 
             if (!File.Exists(sourcePath))
             {
@@ -468,9 +462,9 @@ public class SC_API : API
                 }
                 else
                 {
-                    string md5 = System.Convert.ToString(limpPackerange[md5Key]);
-                    string md5temp = System.Convert.ToString(value[md5Key]);
-                    if (!md5.Equals(md5temp))
+                    string md5 = System.Convert.ToString(fileData[md5Key]);
+                    string configMd5 = System.Convert.ToString(value[md5Key]);
+                    if (!md5.Equals(configMd5))
                     {
                         needUpdate = true;
                     }
@@ -480,11 +474,11 @@ public class SC_API : API
             if (needUpdate)
             {
                 value = new Hashtable();
-                if (limpPackerange != null)
+                if (fileData != null)
                 {
-                    foreach (LuaTable.TablePair assetName in limpPackerange)
+                    foreach (LuaTable.TablePair field in fileData)
                     {
-                        value[assetName.key] = assetName.value.ToString();
+                        value[field.key] = field.value.ToString();
 
                     }
                 }
@@ -542,10 +536,10 @@ public class SC_API : API
 
         Loom.RunAsync(() =>
         {
-            Hashtable temp = new Hashtable();
-            temp["module"] = MiniJSON.jsonDecode(config);
+            Hashtable configRoot = new Hashtable();
+            configRoot["module"] = MiniJSON.jsonDecode(config);
 
-            config = MiniJSON.jsonEncode(temp);
+            config = MiniJSON.jsonEncode(configRoot);
             config = config.Replace(" ", string.Empty);
 
             File.WriteAllText(configPath, config);
@@ -560,46 +554,46 @@ public class SC_API : API
             return;
         }
 
-        Hashtable configMHt = GetConfigsHt();
+        Hashtable configHt = GetConfigsHt();
 
-        if (configMHt == null)
+        if (configHt == null)
         {
             return;
         }
 
-        Hashtable tempMhHt = new Hashtable();
-        if (configMHt.ContainsKey(moduleKey))
+        Hashtable moduleHt = new Hashtable();
+        if (configHt.ContainsKey(moduleKey))
         {
-            tempMhHt = configMHt[moduleKey] as Hashtable;
+            moduleHt = configHt[moduleKey] as Hashtable;
         }
 
         foreach (LuaTable.TablePair item in table)
         {
             string key = item.key.ToString();
-            LuaTable tempLHt = item.value as LuaTable;
+            LuaTable fileTable = item.value as LuaTable;
 
-            Hashtable tempHt = null;
-            if (tempMhHt.ContainsKey(key))
+            Hashtable fileHt = null;
+            if (moduleHt.ContainsKey(key))
             {
-                tempHt = tempMhHt[key] as Hashtable;
+                fileHt = moduleHt[key] as Hashtable;
             }
 
-            if (tempHt == null)
+            if (fileHt == null)
             {
-                tempHt = new Hashtable();
+                fileHt = new Hashtable();
             }
 
 
-            foreach (LuaTable.TablePair assetName in tempLHt)
+            foreach (LuaTable.TablePair field in fileTable)
             {
-                tempHt[assetName.key.ToString()] = assetName.value.ToString();
+                fileHt[field.key.ToString()] = field.value.ToString();
             }
-            tempMhHt[key] = tempHt;
+            moduleHt[key] = fileHt;
         }
 
-        configMHt[moduleKey] = tempMhHt;
+        configHt[moduleKey] = moduleHt;
 
-        configsHt = configMHt;
+        configsHt = configHt;
 
         string config = MiniJSON.jsonEncode(configsHt);
         config = config.Replace(" ", string.Empty);
@@ -676,8 +670,7 @@ public class SC_API : API
                         {
                             pos = s.Position;
 
-                            int size = 2048;
-                            size = s.Read(data, 0, data.Length);
+                            int size = s.Read(data, 0, data.Length);
 
                             if (size > 0)
                             {
@@ -867,13 +860,13 @@ public class SC_API : API
         return LoadImage(url, go, null, useCache);
     }
 
-    public static HTTPRequest LoadImage(string url, GameObject go, String senceName)
+    public static HTTPRequest LoadImage(string url, GameObject go, String sceneName)
     {
         HTTPRequest request = null;
         RuntimeImage runtimeImg = go.GetComponent<RuntimeImage>();
         if (runtimeImg != null)
         {
-            runtimeImg.Download(url, senceName);
+            runtimeImg.Download(url, sceneName);
         }
         else
         {
@@ -947,31 +940,31 @@ public class SC_API : API
         return request;
     }
 
-    public static void testMultiDelegate(string abc, callBackString cb)
+    public static void testMultiDelegate(string text, callBackString cb)
     {
-        cb(abc, abc, abc);
+        cb(text, text, text);
     }
 
-    public static void testMultiDelegate2(string abc, callBackString cb)
+    public static void testMultiDelegate2(string text, callBackString cb)
     {
         GameObject go = new GameObject();
-        cb(abc, abc, go);
+        cb(text, text, go);
         GameObject.Destroy(go);
     }
 
-    public static void testMultiDelegate3(string abc, callBackString cb)
+    public static void testMultiDelegate3(string text, callBackString cb)
     {
         GameObject go = new GameObject();
         go.AddComponent<SC_LuaBehaviour>();
-        cb(abc, abc, go);
+        cb(text, text, go);
         GameObject.Destroy(go);
     }
 
-    public static void testMultiDelegate4(string abc, callBackString cb)
+    public static void testMultiDelegate4(string text, callBackString cb)
     {
         GameObject go = new GameObject();
         go.AddComponent<SC_LuaBehaviour>();
-        cb(abc, abc, go);
+        cb(text, text, go);
         GameObject.Destroy(go);
     }
 
@@ -1000,11 +993,9 @@ public class SC_API : API
 
             if (form.Fields != null)
             {
-                string equalSign = String.Empty;
-
                 Uri uri = new System.Uri(url);
-                equalSign = uri.Query.Length == 0 ? "?" : "&";
-                url = uri.AbsoluteUri + equalSign + Encoding.UTF8.GetString(form.GetData());
+                string separator = uri.Query.Length == 0 ? "?" : "&";
+                url = uri.AbsoluteUri + separator + Encoding.UTF8.GetString(form.GetData());
                 data = null;
             }
         }
@@ -1041,23 +1032,23 @@ public class SC_API : API
         foreach (LuaTable.TablePair item in list)
         {
 
-            string closePath = desPath + item.key;
-            string dirPath = Path.GetDirectoryName(closePath);
+            string destFilePath = desPath + item.key;
+            string dirPath = Path.GetDirectoryName(destFilePath);
 
 
-            if (File.Exists(closePath))
+            if (File.Exists(destFilePath))
             {
-                File.Delete(closePath);
+                File.Delete(destFilePath);
             }
             if (!Directory.Exists(dirPath))
             {
                 Directory.CreateDirectory(dirPath);
             }
 
-            string sourPath = SourceDir + item.key;
-            if (File.Exists(sourPath))
+            string sourceFilePath = SourceDir + item.key;
+            if (File.Exists(sourceFilePath))
             {
-                File.Move(sourPath, closePath);
+                File.Move(sourceFilePath, destFilePath);
             }
 
         }
@@ -1084,7 +1075,7 @@ public class SC_API : API
         File.WriteAllText(path, protectStr, Encoding.UTF8);
     }
 
-    public static HTTPRequest DownLoad(string src, string SavePath, OnDownloadProgressDelegate progressHander,
+    public static HTTPRequest DownLoad(string src, string SavePath, OnDownloadProgressDelegate progressHandler,
                                        System.Action<bool> callback)
     {
 
@@ -1212,7 +1203,7 @@ public class SC_API : API
         request.UseStreaming = true;
         request.EnableTimoutForStreaming = true;
         request.StreamFragmentSize = 1024;
-        request.OnProgress = progressHander;
+        request.OnProgress = progressHandler;
         request.Send();
         return request;
     }
