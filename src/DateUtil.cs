@@ -30,27 +30,22 @@ public static class DateUtil
 
     public static DateTime getTime(string strtime)
     {
-        string _time = strtime;
         DateTime dtStart = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
         // Appending seven zeros turns seconds into ticks. Example: "1500000000" gives
         // 15000000000000000. Input that is not digits makes long.Parse throw.
-        long lTime = long.Parse(_time + "0000000");
+        long lTime = long.Parse(strtime + "0000000");
         TimeSpan toNow = new TimeSpan(lTime);
         DateTime targetDt = dtStart.Add(toNow).ToLocalTime();
         return targetDt;
     }
     public static DateTime ConvertIntDateTime(double d)
     {
-        DateTime time = DateTime.MinValue;
-        time = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddSeconds(d).ToLocalTime();
-        return time;
+        return new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddSeconds(d).ToLocalTime();
     }
     public static double ConvertDateTimeInt(System.DateTime time)
     {
-        double intResult = 0;
         System.DateTime startTime = new System.DateTime(1970, 1, 1);
-        intResult = (time.ToUniversalTime() - startTime).TotalSeconds;
-        return intResult;
+        return (time.ToUniversalTime() - startTime).TotalSeconds;
     }
     public static string getTime1(string _time)
     {
@@ -60,17 +55,16 @@ public static class DateUtil
         long lTime = long.Parse(_time);
         TimeSpan toNow = new TimeSpan(lTime);
         DateTime targetDt = dtStart.Add(toNow).ToLocalTime();
-        string qqq = targetDt.ToString(DateTimeFormatInfo.InvariantInfo);
+        string invariantText = targetDt.ToString(DateTimeFormatInfo.InvariantInfo);
         // The invariant culture prints month/day/year, whatever the device's culture. Example:
         // "06/15/2017 10:00:00" becomes "2017-06-15 10:00:00".
-        string[] qq = qqq.Split('/');
+        string[] parts = invariantText.Split('/');
 
-        if (qq.Length <= 1)
+        if (parts.Length <= 1)
         {
-            return qqq;
+            return invariantText;
         }
 
-        string time = qq[2].ToString().Substring(0, 4) + "-" + qq[0] + "-" + qq[1] + qq[2].ToString().Remove(0, 4);
-        return time;
+        return parts[2].Substring(0, 4) + "-" + parts[0] + "-" + parts[1] + parts[2].Remove(0, 4);
     }
 }

@@ -12,11 +12,11 @@ public class NChatInfo : NDataObject
 		roomid = string.Empty;
 		tableid = 0;
 
-		structDefine.Add(new DataTypeDefine(3, "uid", 0));
+		structDefine.Add(new DataTypeDefine(DataTypeDefine.INT, "uid", 0));
 		structDefine.Add(new DataTypeDefine(6, "golds", 0));
 		structDefine.Add(new DataTypeDefine(7, "online", 0));
-		structDefine.Add(new DataTypeDefine(8, "roomid", 0));
-		structDefine.Add(new DataTypeDefine(3, "tableid", 0));
+		structDefine.Add(new DataTypeDefine(DataTypeDefine.STRING, "roomid", 0));
+		structDefine.Add(new DataTypeDefine(DataTypeDefine.INT, "tableid", 0));
 		
 	}
 

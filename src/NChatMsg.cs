@@ -22,7 +22,7 @@ public class NChatMsg : NDataObject
     {
         // Defaults are world chat, no recipient and empty names. msg is not set here, so its
         // getter returns null until it is assigned.
-        type = 1;
+        type = TYPE_WORLD;
         toid = 0;
         tonick = String.Empty;
         toname = String.Empty;
@@ -49,11 +49,11 @@ public class NChatMsg : NDataObject
             // change the stored data.
             if (GET ("type",null) == null)
             {
-                SET ("type" , (byte)1);
+                SET ("type" , TYPE_WORLD);
             }
             // The stored value must be a boxed byte. Unboxing a boxed int into byte throws
             // InvalidCastException.
-            return (byte)GET ("type",(byte)1);	
+            return (byte)GET ("type",TYPE_WORLD);	
         }
         set 
         {

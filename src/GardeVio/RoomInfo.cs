@@ -29,15 +29,13 @@ namespace GardeVio
                 // Swaps the characters at positions 1 and 2 before storing. Example: "abcd" is
                 // stored as "acbd". The value needs at least three characters, or the swap throws,
                 // and the getter returns the swapped form.
-                char[] isArray = value.ToCharArray();
+                char[] chars = value.ToCharArray();
 
-                char temp;
-                temp = isArray[1];
-                isArray[1] = isArray[2];
-                isArray[2] = temp;
+                char temp = chars[1];
+                chars[1] = chars[2];
+                chars[2] = temp;
 
-                string dateAfterSort = new string(isArray);
-                SET("sorttableid", dateAfterSort);
+                SET("sorttableid", new string(chars));
             }
         }
         public int roomtype               //盲注类型
