@@ -38,14 +38,14 @@ public class BaccClock : MonoBehaviour
         this.label.text = "" + currentCountDownTime;
         startCountDown();
     }
-    float ctime;
+    float endTime;
 
     private void startCountDown()
     {
         isCountingDown = true;
         // The deadline is based on real time, so Time.timeScale does not stretch the label
         // countdown.
-        ctime = Time.realtimeSinceStartup + currentCountDownTime;
+        endTime = Time.realtimeSinceStartup + currentCountDownTime;
 
      
         // It is started by name so that StopCoroutine("DoCountdown") in stopCountDown can stop it.
@@ -55,7 +55,7 @@ public class BaccClock : MonoBehaviour
     public void stopCountDown()
     {
         isCountingDown = false;
-        ctime = 0;
+        endTime = 0;
         StopCoroutine("DoCountdown");
     }
 
@@ -81,7 +81,7 @@ public class BaccClock : MonoBehaviour
         {
             // The fill advances by scaled deltaTime, while the label below follows real time.
             addTime += Time.deltaTime;
-            float surplusTime = ctime - Time.realtimeSinceStartup;
+            float surplusTime = endTime - Time.realtimeSinceStartup;
 
 
             bg.fillAmount = addTime / totalCountDownTime;

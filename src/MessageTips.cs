@@ -10,7 +10,7 @@ public class MessageTips
     private static MessageTips m_pInstance;
     private GameObject m_pBanner;
     private AssetBundle m_pBundle;
-    private int cout;
+    private int updateCount;
     private int m_iType;
 
     /// <summary>
@@ -30,11 +30,11 @@ public class MessageTips
         if (m_pBanner)
         {
             // Tweens are killed before destroying so no pending callback touches the old banner.
-            // cout resets so the next fade starts at full alpha.
+            // updateCount resets so the next fade starts at full alpha.
             SC_LuaTween.DOKill(m_pBanner);
             MonoBehaviour.DestroyImmediate(m_pBanner);
             m_pBanner = null;
-            cout = 0;
+            updateCount = 0;
         }
 
         m_pBanner = new GameObject("MessageTips");
@@ -95,7 +95,6 @@ public class MessageTips
         canvasG.interactable = false;
         canvasG.blocksRaycasts = false;
 
-        Tweener t = null;
         if (type == 1)
         {
             SC_LuaTween.DOLocalMoveY(m_pBanner, 0f, 0.3f, false, EaseType.Linear, null).OnComplete(onComplete);
@@ -119,27 +118,26 @@ public class MessageTips
         }
         
 
-        Tweener t = null;
         CanvasGroup canvasG = m_pBanner.GetComponent<CanvasGroup>();
         if (m_iType == 1)
         {
-            t = SC_LuaTween.DOFade(canvasG.gameObject,
-                0, 0.3f, false, EaseType.Linear, null).OnComplete(onComplete1).OnUpdate(onUpdate).SetDelay(2f);
+            SC_LuaTween.DOFade(canvasG.gameObject,
+                0, 0.3f, false, EaseType.Linear, null).OnComplete(onFadeComplete).OnUpdate(onUpdate).SetDelay(2f);
         }
         else
         {
-            t = SC_LuaTween.DOFade(canvasG.gameObject,
-                0, 0.4f, false, EaseType.Linear, null).OnComplete(onComplete1).OnUpdate(onUpdate).SetDelay(2f);
+            SC_LuaTween.DOFade(canvasG.gameObject,
+                0, 0.4f, false, EaseType.Linear, null).OnComplete(onFadeComplete).OnUpdate(onUpdate).SetDelay(2f);
         }
         
     }
 
     //结束后销毁
-    void onComplete1()
+    void onFadeComplete()
     {
         GameObject.DestroyImmediate(m_pBanner);
         m_pBanner = null;
-        cout = 0;
+        updateCount = 0;
     }
 
     void onUpdate()
@@ -150,9 +148,9 @@ public class MessageTips
             CanvasGroup canvasG = m_pBanner.GetComponent<CanvasGroup>();
             if (canvasG)
             {
-                cout += 1;
-                // 0.0833… is 1/12, so alpha reaches 0 on the 12th update after cout resets.
-                canvasG.alpha = 1 - 0.08333333333333333333333333333333f * cout;
+                updateCount += 1;
+                // 0.0833… is 1/12, so alpha reaches 0 on the 12th update after updateCount resets.
+                canvasG.alpha = 1 - 0.08333333333333333333333333333333f * updateCount;
             }
         }
     }

@@ -40,13 +40,13 @@ public class NumberAnimation : MonoBehaviour
     void setNumber()
     {
         string sNum = m_iNowNum.ToString();
-        int iLenth = sNum.Length;
-        for (int i = 0; i < iLenth; i++)
+        int iLength = sNum.Length;
+        for (int i = 0; i < iLength; i++)
         {
             // Image 0 is the rightmost slot, so the ones digit always lands in image 0. With
             // "2123", the leading '2' goes to image 3. Slots past the current length stay
             // disabled, so no leading zeros show while counting.
-            Image imgCtrl = m_oImgList[iLenth - 1 - i] as Image;
+            Image imgCtrl = m_oImgList[iLength - 1 - i] as Image;
             if (imgCtrl)
             {
                 imgCtrl.enabled = true;
@@ -119,7 +119,7 @@ public class NumberAnimation : MonoBehaviour
             GameObject obj = new GameObject("obj" + i);
             obj.transform.parent = this.transform;
 
-            Image img = obj.gameObject.AddComponent<Image>();
+            Image img = obj.AddComponent<Image>();
             img.sprite = m_oNumList[0];
             img.rectTransform.sizeDelta = new Vector2(img.sprite.rect.width, img.sprite.rect.height);
             obj.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
@@ -129,7 +129,7 @@ public class NumberAnimation : MonoBehaviour
         }
 
         // Without looping, the final value shows at once, with no count-up or pulse.
-        if (m_bLoop == false)
+        if (!m_bLoop)
         {
             m_iNowNum = m_iTotalNum;
             setNumber();

@@ -343,25 +343,25 @@ public class PokerManager : MonoBehaviour
         return tempCards;
     }
 
-    public static BetterList<Pokercard> getStraight(BetterList<Pokercard> cards1)
+    public static BetterList<Pokercard> getStraight(BetterList<Pokercard> allCards)
     {
         // Duplicates are removed first, and size ends up as the number of distinct values.
         // Example: 9,9,8,7,6,5 becomes 9,8,7,6,5 with size 5.
         BetterList<Pokercard> cards = new BetterList<Pokercard>();
-        cards1.Sort(new BetterList<Pokercard>.CompareFunc(CardValueComparer));
-        int size = cards1.size;
+        allCards.Sort(new BetterList<Pokercard>.CompareFunc(CardValueComparer));
+        int size = allCards.size;
         int i = 0;
         BetterList<Pokercard> tempCards = new BetterList<Pokercard>();
         int lastValue = -1;
-        for (int j = 0; j < cards1.size; j++) {
+        for (int j = 0; j < allCards.size; j++) {
             if (lastValue != -1) {
-                if (lastValue == cards1 [j].Num) {
+                if (lastValue == allCards [j].Num) {
                     size--;
                     continue;
                 }
             }
-            cards.Add(cards1 [j]);
-            lastValue = cards1 [j].Num;
+            cards.Add(allCards [j]);
+            lastValue = allCards [j].Num;
         }
         if (size < 5) {
             return tempCards;
@@ -383,25 +383,25 @@ public class PokerManager : MonoBehaviour
                 }
             }
         }
-        // Ace-to-five check: the ace comes first, and d1 maps each value to its first index. The
-        // list comes out as A,2,3,4,5.
+        // Ace-to-five check: the ace comes first, and firstIndex maps each value to its first
+        // index. The list comes out as A,2,3,4,5.
         if (tempCards.size == 0) {
-            Dictionary<int, int> dic = new Dictionary<int, int>();
+            Dictionary<int, int> nums = new Dictionary<int, int>();
             for (int j = 0; j < size; j++) {
-                dic.Add(j, cards [j].Num);
+                nums.Add(j, cards [j].Num);
             }
-            if (cards [0].Num == 14 && dic.ContainsValue(5) && dic.ContainsValue(4) && dic.ContainsValue(3) && dic.ContainsValue(2)) {
+            if (cards [0].Num == 14 && nums.ContainsValue(5) && nums.ContainsValue(4) && nums.ContainsValue(3) && nums.ContainsValue(2)) {
                 tempCards.Add(cards [0]);
-                Dictionary<int, int> d1 = new Dictionary<int, int>();
-                foreach (int j in dic.Keys) {
-                    if (!d1.ContainsKey(dic [j])) {
-                        d1.Add(dic [j], j);
+                Dictionary<int, int> firstIndex = new Dictionary<int, int>();
+                foreach (int j in nums.Keys) {
+                    if (!firstIndex.ContainsKey(nums [j])) {
+                        firstIndex.Add(nums [j], j);
                     }
                 }
-                tempCards.Add(cards [d1 [2]]);
-                tempCards.Add(cards [d1 [3]]);
-                tempCards.Add(cards [d1 [4]]);
-                tempCards.Add(cards [d1 [5]]);
+                tempCards.Add(cards [firstIndex [2]]);
+                tempCards.Add(cards [firstIndex [3]]);
+                tempCards.Add(cards [firstIndex [4]]);
+                tempCards.Add(cards [firstIndex [5]]);
             }
         }
         return tempCards;
@@ -432,22 +432,22 @@ public class PokerManager : MonoBehaviour
     public static BetterList<Pokercard> getStraightFlush(BetterList<Pokercard> cards)
     {
         int i = 0;
-        BetterList<Pokercard> temp = new BetterList<Pokercard>();
-        BetterList<Pokercard> temp2 = new BetterList<Pokercard>();
-        BetterList<Pokercard> temp3 = new BetterList<Pokercard>();
+        BetterList<Pokercard> suited = new BetterList<Pokercard>();
+        BetterList<Pokercard> straight = new BetterList<Pokercard>();
+        BetterList<Pokercard> result = new BetterList<Pokercard>();
         // With at most seven cards only one suit can hold five, so a later suit never overwrites a
         // real result.
         for (; i <= 4; i++) {
-            temp = getPokersByType(cards, i);
-            if (temp.size > 4) {
-                temp.Sort(new BetterList<Pokercard>.CompareFunc(CardValueComparer));
-                temp2 = getStraight(temp);
-                if (temp2.size != 0) {
-                    temp3 = temp2;
+            suited = getPokersByType(cards, i);
+            if (suited.size > 4) {
+                suited.Sort(new BetterList<Pokercard>.CompareFunc(CardValueComparer));
+                straight = getStraight(suited);
+                if (straight.size != 0) {
+                    result = straight;
                 }
             }
         }
-        return temp3;
+        return result;
     }
 
     public static BetterList<Pokercard> getFullhouse(BetterList<Pokercard> cards)

@@ -12,7 +12,7 @@ public class SC_Banners {
     private AssetBundle m_pBundle;
     private Font m_pFont;
 
-    private int cout;
+    private int updateCount;
     private int m_iType;
 
     /// <summary>
@@ -32,7 +32,7 @@ public class SC_Banners {
             LeanTween.cancel(m_pBanner);
             GameObject.DestroyImmediate(m_pBanner);
             m_pBanner = null;
-            cout = 0;
+            updateCount = 0;
         }
         m_pBanner = new GameObject("SC_Banner");
         if (parent == null)
@@ -68,7 +68,7 @@ public class SC_Banners {
         text.resizeTextMaxSize = 35;
         text.resizeTextForBestFit = true;
         text.text = pMessage;
-        txtObj.transform.GetComponent<RectTransform>().sizeDelta = image.rectTransform.sizeDelta;
+        txtObj.GetComponent<RectTransform>().sizeDelta = image.rectTransform.sizeDelta;
 
         CanvasGroup cg = m_pBanner.AddComponent<CanvasGroup>();
         cg.interactable = false;
@@ -85,8 +85,8 @@ public class SC_Banners {
     }
 
     private void onComplete(object obj) {
-        int type = int.Parse(obj.ToString());
-        if (type == 1) {
+        int phase = int.Parse(obj.ToString());
+        if (phase == 1) {
             if (m_pBanner) {
                 if (m_iType == 1)
                     LeanTween.moveLocalY(m_pBanner, 150, 0.25f).setDelay(2);
@@ -101,24 +101,24 @@ public class SC_Banners {
                 ld.setOnUpdate(onUpdate);
             }
         }
-        else if (type == 2) {
+        else if (phase == 2) {
             GameObject.DestroyImmediate(m_pBanner);
             m_pBanner = null;
-            cout = 0;
+            updateCount = 0;
         }
     }
 
     /// <summary>
     /// The CanvasGroup alpha drops by 1/12 on each update tick, so it reaches zero after 12 ticks
-    /// whatever the frame rate. It goes negative if there are more ticks. cout is reset with every
-    /// new banner.
+    /// whatever the frame rate. It goes negative if there are more ticks. updateCount is reset with
+    /// every new banner.
     /// </summary>
     private void onUpdate(float fTime) {
         if (m_pBanner) {
             CanvasGroup cg = m_pBanner.GetComponent<CanvasGroup>();
             if (cg) {
-                cout++;
-                cg.alpha = 1.0f - (cout * (1/12.0f));
+                updateCount++;
+                cg.alpha = 1.0f - (updateCount * (1/12.0f));
             }
         }
     }

@@ -52,7 +52,7 @@ public class SC_Number {
             return false;
         }
 
-        m_bShowKm = bShowKm > 0 ?true:false;
+        m_bShowKm = bShowKm > 0;
 
         sc_number = new GameObject("sc_number");
         sc_number.transform.SetParent(parent);
@@ -79,7 +79,7 @@ public class SC_Number {
         ulong num = ulong.Parse(iNum);
         string cutter = string.Empty;
         float offset = 0.0f;
-        if (true == m_bShowKm)
+        if (m_bShowKm)
         {
             // k
             if (num >= 1000 && num < 1000 * 1000)
@@ -97,7 +97,7 @@ public class SC_Number {
 
         string show = NumberUtil.formatAddDou (num.ToString()) + cutter;
 
-        int numState = sc_number.transform.childCount;
+        int oldGlyphCount = sc_number.transform.childCount;
         // Digit images named num_i are reused where they exist. Each is placed at the running
         // offset and advances it by its native width minus 4, so glyphs overlap slightly.
         for (int i=0; i<show.Length; i++) {
@@ -136,7 +136,7 @@ public class SC_Number {
         m_fNumberW = offset;
 
         // Removes leftover glyphs when the new string is shorter than the old one.
-        for (int i=show.Length; i<numState; i++) {
+        for (int i=show.Length; i<oldGlyphCount; i++) {
             Transform trans = sc_number.transform.FindChild("num_"+i);
             if (trans) {
                 GameObject.DestroyImmediate(trans.gameObject);

@@ -8,9 +8,9 @@ public class createTopBar : MonoBehaviour {
 	void Start () 
 	{
 		Transform TopBar = Instantiate(topbar, 
-		                               new Vector3(0f,0,0), 
+		                               Vector3.zero, 
 		                               Quaternion.identity) as Transform;
-		TopBar.transform.SetParent(panel.transform);
+		TopBar.SetParent(panel.transform);
 		// These are set after parenting, so scale and position are relative to the panel.
 		TopBar.localScale = new Vector3(240, 240, 240);
 		TopBar.localPosition = new Vector3(0f,64f,0f);
