@@ -103,9 +103,9 @@ public class ScrollTools : MonoBehaviour {
 
                 // Items grow from zero to their slot scale. Raycasts stay off until the last
                 // item's tween finishes.
-                ts.transform.localScale = new Vector3(0, 0, 0);
+                ts.localScale = new Vector3(0, 0, 0);
                 LTDescr ld = LeanTween.scale(ts.gameObject, new Vector3(scaresList[i], scaresList[i], 1), 0.5f);
-                itemsPosList.Add(ts.transform.localPosition);
+                itemsPosList.Add(ts.localPosition);
 
                 CanvasGroup cg = ts.GetComponent<CanvasGroup>();
                 if (cg) {
@@ -153,9 +153,9 @@ public class ScrollTools : MonoBehaviour {
             Transform ts = itemsList[i] as Transform;
             if (ts) {
                 LeanTween.alpha(ts.gameObject, 1, 0);
-                Transform ic = itemsIconList[i];
+                Transform icon = itemsIconList[i];
                 CanvasGroup canvasGroup = ts.GetComponent<CanvasGroup>();
-                Animator anim = ic.GetComponent<Animator>();
+                Animator anim = icon.GetComponent<Animator>();
                 if (canvasGroup && anim) {
                     if (i == 2) {
                         canvasGroup.alpha = 0.5f;
@@ -217,12 +217,12 @@ public class ScrollTools : MonoBehaviour {
         if (icon) {
             for (int j = 0; j < icon.childCount; j++) {
                 if (icon.GetChild(j).gameObject.activeSelf) {
-                    Image iImage = icon.GetChild(j).GetComponent<Image>();
-                    if (iImage && iImage.enabled) {
+                    Image image = icon.GetChild(j).GetComponent<Image>();
+                    if (image && image.enabled) {
                         // Images whose alpha is zero are left as they are, so hidden layers are
                         // not made visible by the tint.
-                        if (iImage.color.a > 0)
-                            iImage.color = color;
+                        if (image.color.a > 0)
+                            image.color = color;
                     }
                 }
             }
@@ -272,7 +272,7 @@ public class ScrollTools : MonoBehaviour {
         Vector2 startPos = gesture.startPosition;
         Vector2 currentPos = gesture.position;
 
-        float distance = (float)System.Math.Abs(currentPos.x - startPos.x);
+        float distance = System.Math.Abs(currentPos.x - startPos.x);
         // Drags of 30 pixels or less are treated as taps and do not move the carousel.
         if (distance <= 30) return;
         bMove = true;
@@ -285,39 +285,39 @@ public class ScrollTools : MonoBehaviour {
             Transform ts = itemsList[i] as Transform;
             if (ts) {
                 Vector3 p = itemsPosList[i];
-                Vector3 nexP;
-                float ss = itemsScaleList[i];
-                float pp;
+                Vector3 nextP;
+                float curScale = itemsScaleList[i];
+                float nextScale;
 
-                float oo = itemsAlphaList[i];
-                float ppa;
+                float curAlpha = itemsAlphaList[i];
+                float nextAlpha;
                 if (i == itemsList.Count - 1) {
-                    nexP = itemsPosList[0];
-                    pp = itemsScaleList[0];
+                    nextP = itemsPosList[0];
+                    nextScale = itemsScaleList[0];
                    
-                    ppa = itemsAlphaList[0];
+                    nextAlpha = itemsAlphaList[0];
                 }
                 else {
-                    nexP = itemsPosList[i + 1];
-                    pp = itemsScaleList[i + 1];
+                    nextP = itemsPosList[i + 1];
+                    nextScale = itemsScaleList[i + 1];
                  
-                    ppa = itemsAlphaList[i + 1];
+                    nextAlpha = itemsAlphaList[i + 1];
                 }
 
                 Vector3 preP;
-                float ssa;
-                float ooa;
+                float preScale;
+                float preAlpha;
                 if (i == 0) {
                     preP = itemsPosList[itemsList.Count - 1];
-                    ssa = itemsScaleList[itemsList.Count - 1];
+                    preScale = itemsScaleList[itemsList.Count - 1];
                     
-                    ooa = itemsAlphaList[itemsList.Count - 1];
+                    preAlpha = itemsAlphaList[itemsList.Count - 1];
                 }
                 else {
                     preP = itemsPosList[i - 1];
-                    ssa = itemsScaleList[i - 1];
+                    preScale = itemsScaleList[i - 1];
                   
-                    ooa = itemsAlphaList[i - 1];
+                    preAlpha = itemsAlphaList[i - 1];
                 }
 
                 float speed = distance / 324.0f;
@@ -327,36 +327,36 @@ public class ScrollTools : MonoBehaviour {
                 // A rightward drag moves each item toward the previous slot. A leftward drag moves
                 // it toward the next slot.
                 if (currentPos.x - startPos.x > 0) {
-                    if (ss > ssa) {
-                        scale = ss - speed * (ss - ssa);
+                    if (curScale > preScale) {
+                        scale = curScale - speed * (curScale - preScale);
                     }
                     else {
-                        scale = ss + speed * (ssa - ss);
+                        scale = curScale + speed * (preScale - curScale);
                     }
 
-                    if (oo > ooa) {
-                        alpha = oo - speed * (oo - ooa);
+                    if (curAlpha > preAlpha) {
+                        alpha = curAlpha - speed * (curAlpha - preAlpha);
                     }
                     else {
-                        alpha = oo + speed * (ooa - oo);
+                        alpha = curAlpha + speed * (preAlpha - curAlpha);
                     }
                     ts.localPosition = new Vector3(p.x + ((preP.x - p.x) / 324.0f * distance), p.y + ((preP.y - p.y) / 324.0f * distance), 0);
                 }
                 else {
-                    if (ss > pp) { 
-                        scale = ss - speed * (ss - pp);
+                    if (curScale > nextScale) { 
+                        scale = curScale - speed * (curScale - nextScale);
                     }
                     else { 
-                        scale = ss + speed * (pp - ss);
+                        scale = curScale + speed * (nextScale - curScale);
                     }
 
-                    if (oo > ppa) { 
-                        alpha = oo - speed * (oo - ppa);
+                    if (curAlpha > nextAlpha) { 
+                        alpha = curAlpha - speed * (curAlpha - nextAlpha);
                     }
                     else { 
-                        alpha = oo + speed * (ppa - oo);
+                        alpha = curAlpha + speed * (nextAlpha - curAlpha);
                     }
-                    ts.localPosition = new Vector3(p.x - ((p.x - nexP.x) / 324.0f * distance), p.y - ((p.y - nexP.y) / 324.0f * distance), 0);
+                    ts.localPosition = new Vector3(p.x - ((p.x - nextP.x) / 324.0f * distance), p.y - ((p.y - nextP.y) / 324.0f * distance), 0);
                 }
                 ts.localScale = new Vector3(scale, scale, 1);
                 ts.GetComponent<CanvasGroup>().alpha = alpha;
@@ -375,7 +375,7 @@ public class ScrollTools : MonoBehaviour {
         Vector2 startPos = gesture.startPosition;
         Vector2 currentPos = gesture.position;
 
-        float distance = (float)System.Math.Abs(currentPos.x - startPos.x);
+        float distance = System.Math.Abs(currentPos.x - startPos.x);
         // A drag of 324 pixels or more snaps in 0.15 s. A drag of 100 to 323 pixels snaps in 0.3
         // s. Anything shorter springs back to the resting pose through doMoveLeft.
         if (distance >= 324) {

@@ -162,13 +162,13 @@ public class UICutPageView : MonoBehaviour
             startPos = Vector3.zero;
             isDraging = false;
             int iNum = 1;
-            Vector3 tempPos = (items[0] as Transform).localPosition - (Vector3)itemsPos[0];
-            if (tempPos.x < 0)
+            Vector3 shift = (items[0] as Transform).localPosition - (Vector3)itemsPos[0];
+            if (shift.x < 0)
             {
                 iNum = -1;
             }
 
-            var dis = Mathf.Abs(tempPos.x);
+            var dis = Mathf.Abs(shift.x);
             if (dis <= Offset)
             {
                 iNum = 0;
@@ -230,8 +230,8 @@ public class UICutPageView : MonoBehaviour
             }
 
             emptyGo.transform.localPosition = Vector3.zero;
-            var tempX = 0f;
-            sTween = emptyGo.gameObject.DOLocalMove(new Vector3(absLength * TOTAL_DIS, 0, 0), 0.5f);
+            var lastX = 0f;
+            sTween = emptyGo.DOLocalMove(new Vector3(absLength * TOTAL_DIS, 0, 0), 0.5f);
             sTween.OnUpdate(() =>
             {
                 var nowX = emptyGo.transform.localPosition.x % TOTAL_DIS;
@@ -245,22 +245,22 @@ public class UICutPageView : MonoBehaviour
 
                 var isChange = false;
 
-                if (nowX != tempX)
+                if (nowX != lastX)
                 {
-                    if (nowX < tempX)
+                    if (nowX < lastX)
                     {
                         isChange = true;
                     }
 
-                    tempX = nowX;
+                    lastX = nowX;
 
                     if (iNum > 0)
                     {
-						rollRight(tempX,isChange);
+						rollRight(lastX,isChange);
                     }
                     else if (iNum < 0)
                     {
-						rollLeft(tempX,isChange);
+						rollLeft(lastX,isChange);
                     }
                 }
             });
@@ -290,8 +290,8 @@ public class UICutPageView : MonoBehaviour
             if (gesture.IsOverRectTransform(gameObject.GetComponent<RectTransform>(), uicamera))
             {
                 var go = gesture.pickedUIElement;
-                var checkOut = checkIsChild(go, transform);
-				if (checkOut == true)
+                var isChild = checkIsChild(go, transform);
+				if (isChild == true)
                 {
                     isDraging = true;
                     isNeedTouch = false;
@@ -315,9 +315,9 @@ public class UICutPageView : MonoBehaviour
             currSwipeVec = new Vector3(0, 0, 0);
         }
 
-        var v3 = (Vector3)gesture.position - startPos;
+        var swipeVec = (Vector3)gesture.position - startPos;
         currPos = gesture.position;
-        currSwipeVec = v3;
+        currSwipeVec = swipeVec;
 
         startRoll(currSwipeVec);
     }
@@ -367,41 +367,41 @@ public class UICutPageView : MonoBehaviour
     private void resetPos()
     {
         Tween tween = null;
-        var v1 = (Vector3)itemsPos[0];
-        var v2 = (Vector3)itemsPos[itemsPos.Count - 1];
-        var dis = Mathf.Abs(v1.x - v2.x);
+        var firstPos = (Vector3)itemsPos[0];
+        var lastPos = (Vector3)itemsPos[itemsPos.Count - 1];
+        var span = Mathf.Abs(firstPos.x - lastPos.x);
         for (var i = 0; i < items.Count; i++)
         {
-            var hh = (Transform)items[i];
+            var item = (Transform)items[i];
             if (i < itemsPos.Count)
             {
-                hh.gameObject.SetActive(true);
-                var iScare = (float) scares[i];
-                hh.gameObject.DOScale(new Vector3(iScare, iScare, 1), MIN_SPEED);
-                var v3 = (Vector3)itemsPos[i];
-                Vector3 v33 = hh.localPosition;
-                var dis2 = Mathf.Abs(v3.x - v33.x);
-                if (dis2 >= dis)
+                item.gameObject.SetActive(true);
+                var itemScale = (float) scares[i];
+                item.gameObject.DOScale(new Vector3(itemScale, itemScale, 1), MIN_SPEED);
+                var targetPos = (Vector3)itemsPos[i];
+                Vector3 currentPos = item.localPosition;
+                var moveDis = Mathf.Abs(targetPos.x - currentPos.x);
+                if (moveDis >= span)
                 {
-                    hh.localPosition = v3;
+                    item.localPosition = targetPos;
                 }
                 else
                 {
                     if (tween == null)
                     {
-                        tween = hh.gameObject.DOLocalMove(v3, MIN_SPEED);
+                        tween = item.gameObject.DOLocalMove(targetPos, MIN_SPEED);
                     }
                     else
                     {
-                        hh.gameObject.DOLocalMove(v3, MIN_SPEED);
+                        item.gameObject.DOLocalMove(targetPos, MIN_SPEED);
                     }
                 }
             }
             else
             {
-                hh.localPosition = eDestoryPos;
-                hh.localScale = eDestoryScare;
-                hh.gameObject.SetActive(false);
+                item.localPosition = eDestoryPos;
+                item.localScale = eDestoryScare;
+                item.gameObject.SetActive(false);
             }
         }
 
@@ -432,59 +432,59 @@ public class UICutPageView : MonoBehaviour
 
     private void startRoll(Vector3 vec)
     {
-        var iScale = vec.x;
+        var dis = vec.x;
 
         var left = true;
-		if (iScale > 0)
+		if (dis > 0)
         {
             left = false;
         }
-        else if (iScale == 0)
+        else if (dis == 0)
         {
             return;
         }
 
-        iScale = Mathf.Abs(iScale);
+        dis = Mathf.Abs(dis);
 
-        if (iScale > TOTAL_DIS)
+        if (dis > TOTAL_DIS)
         {
-            iScale = TOTAL_DIS;
+            dis = TOTAL_DIS;
         }
 
         if (left)
         {
-			rollLeft(iScale, false);
+			rollLeft(dis, false);
         }
         else
         {
-			rollRight(iScale, false);
+			rollRight(dis, false);
         }
     }
 
-    private void rollRight(float tempX, bool isChange = false)
+    private void rollRight(float dis, bool isChange = false)
     {
-			if (tempX != 0) {
-				tempX %= TOTAL_DIS;
-				if (tempX == 0) {
-					tempX = TOTAL_DIS;
+			if (dis != 0) {
+				dis %= TOTAL_DIS;
+				if (dis == 0) {
+					dis = TOTAL_DIS;
 				}
 			}
         var hhScale = new Vector3((float) scares[1], (float) scares[1], 1);
 
         var temp = (Transform)items[0];
-        var temptrans = (Transform)items[items.Count - 1];
-        if (tempX == TOTAL_DIS || isChange)
+        var last = (Transform)items[items.Count - 1];
+        if (dis == TOTAL_DIS || isChange)
         {
-            items.Insert(0, temptrans);
+            items.Insert(0, last);
             items.RemoveAt(items.Count - 1);
-            temptrans.localPosition = (Vector3)itemsPos[0];
-            temptrans.localScale = new Vector3((float) scares[0], (float) scares[0], 1);
-            temptrans.gameObject.SetActive(true);
+            last.localPosition = (Vector3)itemsPos[0];
+            last.localScale = new Vector3((float) scares[0], (float) scares[0], 1);
+            last.gameObject.SetActive(true);
             startPos = Vector3.zero;
             if (items.Count > itemsPos.Count)
             {
-                var tempGo = items[itemsPos.Count] as Transform;
-                tempGo.gameObject.SetActive(false);
+                var hidden = items[itemsPos.Count] as Transform;
+                hidden.gameObject.SetActive(false);
             }
 
             return;
@@ -497,80 +497,80 @@ public class UICutPageView : MonoBehaviour
                 continue;
             }
 
-            var hh = items[i] as Transform;
-            var localPos = hh.transform.localPosition;
-            var localScare = hh.transform.localScale;
+            var item = items[i] as Transform;
+            var localPos = item.localPosition;
+            var localScare = item.localScale;
 
-            var pos = Vector3.zero;
-            var scale = Vector3.zero;
+            var toPos = Vector3.zero;
+            var toScale = Vector3.zero;
 
-            var tt = Vector3.zero;
-            var gg = Vector3.zero;
+            var fromPos = Vector3.zero;
+            var fromScale = Vector3.zero;
             if (i >= itemsPos.Count)
             {
                 if (items.Count > itemsPos.Count)
                 {
-                    hh = items[items.Count - 1] as Transform;
-                    tt = sDestoryPos;
-                    gg = sDestoryScare;
-                    pos = (Vector3)itemsPos[0];
-                    scale = new Vector3((float) scares[0], (float) scares[0], 1);
-                    if (hh.gameObject.activeInHierarchy == false)
+                    item = items[items.Count - 1] as Transform;
+                    fromPos = sDestoryPos;
+                    fromScale = sDestoryScare;
+                    toPos = (Vector3)itemsPos[0];
+                    toScale = new Vector3((float) scares[0], (float) scares[0], 1);
+                    if (item.gameObject.activeInHierarchy == false)
                     {
-                        hh.gameObject.SetActive(true);
+                        item.gameObject.SetActive(true);
                     }
                 }
             }
             else
             {
-                tt = (Vector3)itemsPos[i];
-                gg = new Vector3((float) scares[i], (float) scares[i], 1);
+                fromPos = (Vector3)itemsPos[i];
+                fromScale = new Vector3((float) scares[i], (float) scares[i], 1);
                 if (i == itemsPos.Count - 1)
                 {
-                    pos = eDestoryPos;
-                    scale = eDestoryScare;
+                    toPos = eDestoryPos;
+                    toScale = eDestoryScare;
                 }
                 else
                 {
-                    pos = (Vector3)itemsPos[i + 1];
-                    scale = new Vector3((float) scares[i + 1], (float) scares[i + 1], 1);
+                    toPos = (Vector3)itemsPos[i + 1];
+                    toScale = new Vector3((float) scares[i + 1], (float) scares[i + 1], 1);
                 }
             }
 
-            hh.localPosition = new Vector3(tt.x + (pos.x - tt.x) / TOTAL_DIS * tempX,
-                tt.y + (pos.y - tt.y) / TOTAL_DIS * tempX, 0);
-            hh.localScale = new Vector3(gg.x + (scale.x - gg.x) / TOTAL_DIS * tempX,
-                gg.y + (scale.y - gg.y) / TOTAL_DIS * tempX, 1f);
+            item.localPosition = new Vector3(fromPos.x + (toPos.x - fromPos.x) / TOTAL_DIS * dis,
+                fromPos.y + (toPos.y - fromPos.y) / TOTAL_DIS * dis, 0);
+            item.localScale = new Vector3(fromScale.x + (toScale.x - fromScale.x) / TOTAL_DIS * dis,
+                fromScale.y + (toScale.y - fromScale.y) / TOTAL_DIS * dis, 1f);
         }
     }
 
-    private void rollLeft(float tempX, bool isChange = false)
+    private void rollLeft(float dis, bool isChange = false)
     {
-			if (tempX != 0) {
-				tempX %= TOTAL_DIS;
-				if (tempX == 0) {
-					tempX = TOTAL_DIS;
+			if (dis != 0) {
+				dis %= TOTAL_DIS;
+				if (dis == 0) {
+					dis = TOTAL_DIS;
 				}
 			}
 
-        var hh = (Transform)items[0];
-        if (tempX == TOTAL_DIS || isChange)
+        var first = (Transform)items[0];
+        if (dis == TOTAL_DIS || isChange)
         {
             if (items.Count == itemsPos.Count)
             {
-                hh.transform.localPosition = (Vector3)itemsPos[itemsPos.Count - 1];
-                hh.transform.localScale = new Vector3((float) scares[itemsPos.Count - 1],
+                first.localPosition = (Vector3)itemsPos[itemsPos.Count - 1];
+                first.localScale = new Vector3((float) scares[itemsPos.Count - 1],
                     (float) scares[itemsPos.Count - 1], 1);
-                hh.gameObject.SetActive(true);
+                first.gameObject.SetActive(true);
             }
             else
             {
-                hh.transform.localPosition = eDestoryPos;
-                hh.transform.localScale = eDestoryScare;
-                hh.gameObject.SetActive(false);
+                first.localPosition = eDestoryPos;
+                first.localScale = eDestoryScare;
+                first.gameObject.SetActive(false);
             }
 
-            items.Insert(items.Count, hh);
+            items.Insert(items.Count, first);
             items.RemoveAt(0);
 
             startPos = Vector3.zero;
@@ -584,45 +584,45 @@ public class UICutPageView : MonoBehaviour
                 continue;
             }
 
-            var hhh = items[i] as Transform;
-            var pos = hhh.transform.localPosition;
-            var scale = hhh.transform.localScale;
-            Vector3 tt;
-            Vector3 gg;
+            var item = items[i] as Transform;
+            var pos = item.localPosition;
+            var scale = item.localScale;
+            Vector3 fromPos;
+            Vector3 fromScale;
 
-            Vector3 tpos;
-            Vector3 tscale;
+            Vector3 toPos;
+            Vector3 toScale;
             if (i == 0)
             {
-                tpos = sDestoryPos;
-                tscale = sDestoryScare;
+                toPos = sDestoryPos;
+                toScale = sDestoryScare;
             }
             else
             {
-                tpos = (Vector3)itemsPos[i - 1];
-                tscale = new Vector3((float) scares[i - 1], (float) scares[i - 1], 1);
+                toPos = (Vector3)itemsPos[i - 1];
+                toScale = new Vector3((float) scares[i - 1], (float) scares[i - 1], 1);
             }
 
-            if (hhh.gameObject.activeInHierarchy == false)
+            if (item.gameObject.activeInHierarchy == false)
             {
-                hhh.gameObject.SetActive(true);
+                item.gameObject.SetActive(true);
             }
 
             if (i >= itemsPos.Count)
             {
-                tt = eDestoryPos;
-                gg = eDestoryScare;
+                fromPos = eDestoryPos;
+                fromScale = eDestoryScare;
             }
             else
             {
-                tt = (Vector3)itemsPos[i];
-                gg = new Vector3((float) scares[i], (float) scares[i], 1);
+                fromPos = (Vector3)itemsPos[i];
+                fromScale = new Vector3((float) scares[i], (float) scares[i], 1);
             }
 
-            hhh.localPosition = new Vector3(tt.x + (tpos.x - tt.x) / TOTAL_DIS * tempX,
-                tt.y + (tpos.y - tt.y) / TOTAL_DIS * tempX, 0);
-            hhh.localScale = new Vector3(gg.x + (tscale.x - gg.x) / TOTAL_DIS * tempX,
-                gg.y + (tscale.y - gg.y) / TOTAL_DIS * tempX, 1f);
+            item.localPosition = new Vector3(fromPos.x + (toPos.x - fromPos.x) / TOTAL_DIS * dis,
+                fromPos.y + (toPos.y - fromPos.y) / TOTAL_DIS * dis, 0);
+            item.localScale = new Vector3(fromScale.x + (toScale.x - fromScale.x) / TOTAL_DIS * dis,
+                fromScale.y + (toScale.y - fromScale.y) / TOTAL_DIS * dis, 1f);
         }
     }
 
@@ -645,30 +645,30 @@ public class UICutPageView : MonoBehaviour
             if (i < itemsCount)
             {
                 child.gameObject.SetActive(true);
-                float iScale;
+                float scale;
                 if (isFixed == false)
                 {
-                    iScale = 1 - Mathf.Abs(middleIndex - i)* scareRate;
-                    if (iScale <= 0)
+                    scale = 1 - Mathf.Abs(middleIndex - i)* scareRate;
+                    if (scale <= 0)
                     {
-                        iScale = scareRate;
+                        scale = scareRate;
                     }
                 }
                 else
                 {
-                    iScale = child.transform.localScale.x;
+                    scale = child.localScale.x;
                 }
 
-                scares.Add(iScale);
+                scares.Add(scale);
                 itemsPos.Add(new Vector3(0, 0, 0));
-                child.transform.localScale = new Vector3(0, 0, 0);
+                child.localScale = new Vector3(0, 0, 0);
                 if (isTweenScare)
                 {
-                    child.gameObject.DOScale(new Vector3(iScale, iScale, 1), 0.5f);
+                    child.gameObject.DOScale(new Vector3(scale, scale, 1), 0.5f);
                 }
                 else
                 {
-                    child.localScale = new Vector3(iScale, iScale, 1);
+                    child.localScale = new Vector3(scale, scale, 1);
                 }
             }
             else
@@ -687,12 +687,12 @@ public class UICutPageView : MonoBehaviour
         var leftIndex = middleIndex; //左边
         float leftXPos = 0 - itemW*0.5f - itemSpace; //左上方图片的Ｘ　坐标
         var lScale = 1f;
-        float tWidth = 0;
-        var vec3 = new Vector3(0, 0, 0);
+        float lWidth = 0;
+        var itemPos = new Vector3(0, 0, 0);
         if (isFixed == false)
         {
-            itemsPos[middleIndex] = vec3;
-            (items[middleIndex] as Transform).localPosition = vec3;
+            itemsPos[middleIndex] = itemPos;
+            (items[middleIndex] as Transform).localPosition = itemPos;
         }
         else
         {
@@ -703,42 +703,42 @@ public class UICutPageView : MonoBehaviour
         {
             leftIndex--;
             lScale = float.Parse(scares[leftIndex] + "");
-            tWidth = itemW*lScale;
+            lWidth = itemW*lScale;
             if (isFixed == false)
             {
-                vec3 = new Vector3(leftXPos - tWidth/2, 0, 0);
+                itemPos = new Vector3(leftXPos - lWidth/2, 0, 0);
             }
             else
             {
-                vec3 = (items[leftIndex] as Transform).localPosition;
+                itemPos = (items[leftIndex] as Transform).localPosition;
             }
 
-            itemsPos[leftIndex] = vec3;
-            leftXPos = leftXPos - tWidth - itemSpace;
-            (items[leftIndex] as Transform).localPosition = vec3;
+            itemsPos[leftIndex] = itemPos;
+            leftXPos = leftXPos - lWidth - itemSpace;
+            (items[leftIndex] as Transform).localPosition = itemPos;
         }
 
         var rightIndex = middleIndex; //右边
         float rightXPos = itemW*0.5f + itemSpace;
         var rScale = 1f;
-        float tw = 0;
+        float rWidth = 0;
         while (rightIndex < itemsCount - 1)
         {
             rightIndex++;
             rScale = float.Parse(scares[rightIndex] + "");
-            tw = itemW*rScale;
+            rWidth = itemW*rScale;
             if (isFixed == false)
             {
-                vec3 = new Vector3(rightXPos + tw/2, 0, 0);
+                itemPos = new Vector3(rightXPos + rWidth/2, 0, 0);
             }
             else
             {
-                vec3 = (items[rightIndex] as Transform).localPosition;
+                itemPos = (items[rightIndex] as Transform).localPosition;
             }
 
-            itemsPos[rightIndex] = vec3;
-            rightXPos = rightXPos + tw + itemSpace;
-            (items[rightIndex] as Transform).localPosition = vec3;
+            itemsPos[rightIndex] = itemPos;
+            rightXPos = rightXPos + rWidth + itemSpace;
+            (items[rightIndex] as Transform).localPosition = itemPos;
         }
 
         InitDestoryInfo();
