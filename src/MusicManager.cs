@@ -45,11 +45,11 @@ public class MusicManager : MonoBehaviour
 		API.AddListener2("ComEvent::SOUND_VOLUME_CHANGE", new Callback<object>(this.SOUND_VOLUME_CHANGE));
 	}
 
-	void TestAction(string Test)
+	void TestAction(string code)
 	{
 		Debug.Log("TestAction_____________");
-		AudioClip cc = this.GetClipFromStr(Test);
-		this.PlaySound(cc);
+		AudioClip clip = this.GetClipFromStr(code);
+		this.PlaySound(clip);
 	}
 
 	/// <summary>
@@ -355,7 +355,7 @@ public class MusicManager : MonoBehaviour
         // Two bytes per sample. An odd trailing byte is dropped.
         int newLen = len / 2;
         float[] floatArray = new float[newLen];
-        float max = (float)Int16.MaxValue;
+        float max = Int16.MaxValue;
 
         for (int i = 0; i < newLen; i++)
         {
@@ -363,8 +363,8 @@ public class MusicManager : MonoBehaviour
             intBuf[0] = data[2 * i];
             intBuf[1] = data[2 * i + 1];
 
-            Int16 temp = BitConverter.ToInt16(intBuf, 0);
-            float tempFloat = (float)temp;
+            Int16 sample = BitConverter.ToInt16(intBuf, 0);
+            float tempFloat = sample;
             // 16384 becomes about 0.5.
             tempFloat = tempFloat / max;
             floatArray[i] = tempFloat;
@@ -397,13 +397,13 @@ public class MusicManager : MonoBehaviour
 
         // len must not exceed clip.samples, or the read below goes out of range.
         byte[] intBuf = new byte[len * 2];
-        int rescaleFactor = 32767;
+        int rescaleFactor = Int16.MaxValue;
         for (int i = 0; i < len; i++)
         {
             // 1.0 maps to 32767 and -1.0 to -32767. Byte order follows BitConverter, the same
             // order GetClip reads back.
-            short temp = (short)(floatArray[i] * rescaleFactor);
-            byte[] tempBuf = BitConverter.GetBytes(temp);
+            short sample = (short)(floatArray[i] * rescaleFactor);
+            byte[] tempBuf = BitConverter.GetBytes(sample);
 
             intBuf[i * 2] = tempBuf[0];
             intBuf[i * 2 + 1] = tempBuf[1];

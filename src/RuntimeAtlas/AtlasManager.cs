@@ -16,7 +16,7 @@ namespace RuntimeAtlas
 		/// <summary>
 		/// Pivot at the sprite's centre.
 		/// </summary>
-		static Vector2 pi = new Vector2(0.5f,0.5f);
+		static Vector2 pivot = new Vector2(0.5f,0.5f);
 		/// <summary>
 		/// One packed region of an atlas. viewnum counts the Add and GetByUrl calls not yet matched
 		/// by Remove.
@@ -35,7 +35,7 @@ namespace RuntimeAtlas
 				this.atlas = atlas;
 				this.rect = rect;
 				this.scene = scene;
-				this.sprite = Sprite.Create (atlas.atlas, rect, AtlasManager.pi);
+				this.sprite = Sprite.Create (atlas.atlas, rect, AtlasManager.pivot);
 				
 			}
 			public void Dispose()
@@ -90,23 +90,23 @@ namespace RuntimeAtlas
 			
 			if (!sceneAtlasSort.ContainsKey (sceneName))
 			{
-				AtlasMeta a = new AtlasMeta ();
-				ListView<AtlasMeta> aa = new ListView<AtlasMeta> ();
-				aa.Add (a);
-				sceneAtlasSort.Add (sceneName, aa);
+				AtlasMeta newAtlas = new AtlasMeta ();
+				ListView<AtlasMeta> sceneAtlases = new ListView<AtlasMeta> ();
+				sceneAtlases.Add (newAtlas);
+				sceneAtlasSort.Add (sceneName, sceneAtlases);
 			}
 			
-			ListView<AtlasMeta> atlas = sceneAtlasSort [sceneName];
+			ListView<AtlasMeta> atlases = sceneAtlasSort [sceneName];
 			
-			AtlasMeta oldmeta = null;
+			AtlasMeta targetAtlas = null;
 			
 			Rect rect = new Rect ();
 			
 			SpriteMeta meta = null;
 			
-			for (int i=0; i<atlas.Count; i++)
+			for (int i=0; i<atlases.Count; i++)
 			{
-				ListView<SpriteMeta> sprites = atlas [i].sprites;
+				ListView<SpriteMeta> sprites = atlases [i].sprites;
 				for (int ii=0; ii<sprites.Count; ii++)
 				{
 					if (sprites[ii].md5str == md5)
@@ -120,31 +120,31 @@ namespace RuntimeAtlas
 			
 			if (meta==null)
 			{
-				for (int i=0; i<atlas.Count; i++)
+				for (int i=0; i<atlases.Count; i++)
 				{
-					rect = atlas [i].packer.Insert (tex.width, tex.height, AtlasPacker.FreeRectChoiceHeuristic.RectBestAreaFit);
+					rect = atlases [i].packer.Insert (tex.width, tex.height, AtlasPacker.FreeRectChoiceHeuristic.RectBestAreaFit);
 					// A zero-size rect means the image did not fit in this atlas.
 					if (rect.width != 0 && rect.height != 0)
 					{
-						oldmeta = atlas [i];
+						targetAtlas = atlases [i];
 						break;
 					}
 				}
 				
-				if (oldmeta == null)
+				if (targetAtlas == null)
 				{
-					oldmeta = new AtlasMeta ();
-					atlas.Add (oldmeta);
-					rect =oldmeta.packer.Insert (tex.width, tex.height, AtlasPacker.FreeRectChoiceHeuristic.RectBestAreaFit);
+					targetAtlas = new AtlasMeta ();
+					atlases.Add (targetAtlas);
+					rect =targetAtlas.packer.Insert (tex.width, tex.height, AtlasPacker.FreeRectChoiceHeuristic.RectBestAreaFit);
 				}
 				
-				oldmeta.atlas.SetPixels ((int)rect.x, (int)rect.y, (int)rect.width, (int)rect.height, tex.GetPixels ());
+				targetAtlas.atlas.SetPixels ((int)rect.x, (int)rect.y, (int)rect.width, (int)rect.height, tex.GetPixels ());
 				// Apply uploads the written pixels so the sprite shows them.
-				oldmeta.atlas.Apply ();
+				targetAtlas.atlas.Apply ();
 
-				meta = new SpriteMeta (oldmeta, rect, sceneName, url);
+				meta = new SpriteMeta (targetAtlas, rect, sceneName, url);
 				meta.md5str = md5;
-				oldmeta.sprites.Add (meta);
+				targetAtlas.sprites.Add (meta);
 				allsprites.Add (meta);
 				spriteToMeta.Add (meta.sprite, meta);
 			}
@@ -195,13 +195,13 @@ namespace RuntimeAtlas
 				return null;
 			}
 			
-			ListView<AtlasMeta> atlas = sceneAtlasSort [sceneName];
+			ListView<AtlasMeta> atlases = sceneAtlasSort [sceneName];
 			
-			for (int i=0; i<atlas.Count; i++)
+			for (int i=0; i<atlases.Count; i++)
 			{
-				if (atlas[i].urlSort.ContainsKey(url))
+				if (atlases[i].urlSort.ContainsKey(url))
 				{
-					SpriteMeta meta = atlas[i].urlSort[url];
+					SpriteMeta meta = atlases[i].urlSort[url];
 					meta.viewnum++;
 					return meta.sprite;
 				}
