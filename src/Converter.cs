@@ -108,7 +108,7 @@ public class Converter
     /**
      * Byte order in little-endian machines is swapped. This happens to data types like double, int, ushort & uint.
      * This function converts not little endian data from big endian. 
-     * If machine is already a big endian, returns value back.
+     * If machine is already little endian, returns value back.
      */
     public static int GetLittleEndian(int value)
     {
@@ -126,7 +126,7 @@ public class Converter
     /**
      * Byte order in little-endian machines is swapped. This happens to data types like double, int, ushort & uint.
      * This function converts not little endian data from big endian. 
-     * If machine is already a big endian, returns value back.
+     * If machine is already little endian, returns value back.
      */
     public static uint GetLittleEndian(uint value)
     {
@@ -143,7 +143,7 @@ public class Converter
     /**
      * Byte order in little-endian machines is swapped. This happens to data types like double, int, ushort & uint.
      * This function converts not little endian data from big endian. 
-     * If machine is already a big endian, returns value back.
+     * If machine is already little endian, returns value back.
      */
     public static ushort GetLittleEndian(ushort value)
     {
@@ -160,7 +160,7 @@ public class Converter
     /**
      * Byte order in little-endian machines is swapped. This happens to data types like double, int, ushort & uint.
      * This function converts not little endian data from big endian. 
-     * If machine is already a big endian, returns value back.
+     * If machine is already little endian, returns value back.
      */
     public static double GetLittleEndian(double value)
     {
@@ -194,16 +194,16 @@ public class Converter
     {
         // The value is moved to ulong so that >> fills with zeros rather than sign bits. Example:
         // 0x0102030405060708 becomes 0x0807060504030201.
-        ulong temp = (ulong)value;
+        ulong unsignedValue = (ulong)value;
         ulong answer = (
-                        0xFF & temp >> 56 |
-                        0xFF00 & temp >> 40 |
-                        0xFF0000 & temp >> 24 |
-                        0xFF000000 & temp >> 8 |
-                        0xFF00000000 & temp << 8 |
-                        0xFF0000000000 & temp << 24 |
-                        0xFF000000000000 & temp << 40 |
-                        0xFF00000000000000 & temp << 56
+                        0xFF & unsignedValue >> 56 |
+                        0xFF00 & unsignedValue >> 40 |
+                        0xFF0000 & unsignedValue >> 24 |
+                        0xFF000000 & unsignedValue >> 8 |
+                        0xFF00000000 & unsignedValue << 8 |
+                        0xFF0000000000 & unsignedValue << 24 |
+                        0xFF000000000000 & unsignedValue << 40 |
+                        0xFF00000000000000 & unsignedValue << 56
                      );
         return (long)answer;
     }
@@ -222,7 +222,7 @@ public class Converter
 
         // A uint shifts without sign extension, so each mask just picks out one byte. Example:
         // 0x12345678 becomes 0x78563412.
-        uint answer = (uint)(0xFF & value >> 24 |
+        uint answer = (0xFF & value >> 24 |
                        0xFF00 & value >> 8 |
                        0xFF0000 & value << 8 |
                        0xFF000000 & value << 24);
