@@ -10,8 +10,8 @@ public class AppCenter:MonoBehaviour
     public static UniWebView webViewObject;
     static int type;
 
-    static UnityEngine.ScreenOrientation lastpo;
-    static int delaymon;
+    static UnityEngine.ScreenOrientation lastOrientation;
+    static int delayCallId;
     void Start()
     {
        
@@ -35,7 +35,7 @@ public class AppCenter:MonoBehaviour
         webViewObject.insets = new UniWebViewEdgeInsets(0, 0, 48, 0);
         webViewObject.toolBarShow = true;
         webViewObject.url =Url;
-        lastpo = UnityEngine.Screen.orientation;
+        lastOrientation = UnityEngine.Screen.orientation;
         webViewObject.Load();
         webViewObject.Show(false, UniWebViewTransitionEdge.None, 0.4f, null);
 
@@ -70,13 +70,13 @@ public class AppCenter:MonoBehaviour
     }
     public static void breakWeb()
     {
-        FrameDelayCall.remove(delaymon);
+        FrameDelayCall.remove(delayCallId);
         if (webViewObject != null)
         {
             UnityEngine.Object.DestroyImmediate(webViewObject.gameObject);
         }
         Debug.LogError("breakWebbreakWebbreakWebbreakWebbreakWebbreakWebbreakWebbreakWeb");
-        UnityEngine.Screen.orientation = lastpo;
+        UnityEngine.Screen.orientation = lastOrientation;
         SVHUDManager.dismiss();
         if (type == 1)
         {
@@ -172,7 +172,7 @@ public class AppCenter:MonoBehaviour
 					break;
 			case "checkIOSApps":
 					Debug.LogError ("JsCallBack   checkIOSApps");
-				    FrameDelayCall.remove (delaymon);
+				    FrameDelayCall.remove (delayCallId);
 				    ExternalInterface.callExtern (17, (mdata) => {
 						returndata=DataUtil.Hash("ret",1,"data",MiniJSON.jsonDecode(mdata));
 						callWebApi (index, MiniJSON.jsonEncode(returndata));
@@ -180,7 +180,7 @@ public class AppCenter:MonoBehaviour
 					break;
 			case "pageLoad":
 					Debug.LogError ("JsCallBack   pageLoad");
-						FrameDelayCall.remove (delaymon);
+						FrameDelayCall.remove (delayCallId);
 				    break;
 			default:
 					returndata = DataUtil.Hash ("ret", 1, "data", string.Empty);

@@ -44,10 +44,10 @@ public class FbUtils
 
         string message = "Come play this great game!";
         // The whole idList string becomes one recipient; it is not split into several ids.
-        List<string> idList1 = new List<string>() { idList };
+        List<string> recipients = new List<string>() { idList };
         FB.AppRequest(
             message: message,
-            to: idList1
+            to: recipients
            , callback: callback
         );
 
@@ -78,13 +78,13 @@ public class FbUtils
 
         // Both arguments must be absolute URIs; otherwise the Uri constructor throws before
         // anything is shared.
-        Uri url1 = new Uri(linkName);
-        Uri url2 = new Uri(pictureUrl);
+        Uri contentUrl = new Uri(linkName);
+        Uri photoUrl = new Uri(pictureUrl);
         FB.ShareLink(
-                    contentURL: url1,
+                    contentURL: contentUrl,
                     contentTitle: linkCaption,
                     contentDescription: linkDescription,
-                    photoURL: url2,
+                    photoURL: photoUrl,
                     callback: callback
             );
 

@@ -38,17 +38,17 @@ public class SimpleLocal : MonoBehaviour
                 GameObject go = (GameObject)de.Value;
                 if (go != null)
                 {
-                    go.gameObject.SetActive(false);
+                    go.SetActive(false);
                 }
             }
         }
 
         // Any language code other than the three keys finds no entry here, so every object stays
         // hidden.
-        GameObject go1 = (GameObject)objList[LanguageManager.CurrentLanguage];
-        if (go1 != null)
+        GameObject current = (GameObject)objList[LanguageManager.CurrentLanguage];
+        if (current != null)
         {
-            go1.gameObject.SetActive(true);
+            current.SetActive(true);
         }
     }
 

@@ -40,8 +40,7 @@ namespace I2.Loc
         {
 			get
 			{
-				string str = LocalizationManager.CurrentLanguage;
-				return str;
+				return LocalizationManager.CurrentLanguage;
 			}
 		}
 
@@ -171,8 +170,7 @@ namespace I2.Loc
 				path = Application.streamingAssetsPath + "/" + FileName;
 			}
 
-			byte[] bytes = null;
-			bytes = File.ReadAllBytes(path);
+			byte[] bytes = File.ReadAllBytes(path);
 			// The bytes are transformed in place before being read as UTF-8 text.
 			API.EncryptAll(ref bytes);
 			var csvString = System.Text.Encoding.UTF8.GetString(bytes);
@@ -186,9 +184,8 @@ namespace I2.Loc
 				for (int i = 0, n = sources.Count; i < n; i++)
 				{
 					var source = sources[i];
-				   	string csvStr = csvString;
 					///data file don't need language code,it's csv file
-					string error=source.Import_CSV(string.Empty, csvStr, eSpreadsheetUpdateMode.Replace, ',');
+					string error=source.Import_CSV(string.Empty, csvString, eSpreadsheetUpdateMode.Replace, ',');
 					if (!string.IsNullOrEmpty(error))
 					{
 						Debug.LogError(error);
