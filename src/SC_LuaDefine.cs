@@ -10,7 +10,6 @@ public class SC_LuaDefine
     /// </summary>
     public static string getLuaPath(string luafile, bool findBoth = false)
     { 
-        string luapath = null;
         if (luafile.EndsWith(".lua"))
         {
             luafile = "lua/" + luafile;
@@ -20,7 +19,7 @@ public class SC_LuaDefine
             luafile = luafile.Replace(".", "/");
             luafile = "lua/" + luafile + ".lua";
         }
-        luapath = Util.GetDataPath() + luafile;
+        string luapath = Util.GetDataPath() + luafile;
         // The streaming-assets path is used only when findBoth is set and the data-path file is
         // missing. It is not checked for existence.
         if (findBoth  && !System.IO.File.Exists(luapath))
